@@ -1056,7 +1056,7 @@ public class DeviceControl : DriverControl
 		{
 			base.Group = value;
 			string text = (string)base.m_api["dev,address"];
-			if (eModel == BEC_ADS_PLC_MODEL.BEC_ADS_PLC_CONTROLLER)
+			if (eModel == BEC_ADS_PLC_MODEL.MODEL_BEC_ADS_BUSTERMINAL)
 			{
 				ShowStandardDialogControls(Show: true);
 				ShowSymbolNameDialogControls(Show: false);

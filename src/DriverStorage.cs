@@ -554,7 +554,7 @@ namespace BradeVel.Drivers.BEC_ADS
             switch (BEC_ADSDef.GetElementType(cDataType.ElementType))
             {
                 case ELEMENT_TYPE.DATA_TYPE_PREDEFINED:
-                    if ((ushort)DATATYPE_ID.DTID_STRING == cDataType.ElementType)
+                    if ((ushort)BEC_ADS_DATATYPES.DT_STRING == cDataType.ElementType)
                     {
                         // Special Case for STRING, String take more than 1 byte per character
                         // this need to equate this into 4 bytes (2characters == 1 leafcount)
@@ -571,7 +571,7 @@ namespace BradeVel.Drivers.BEC_ADS
                     CDataType cBaseDataType = GetDataType((int)cDataType.ArrayInfo.BaseType);
                     // String arrays multiply the element count by the per-string point count. 10
                     // strings with BitSize 648 give 400.
-                    if ((ushort)DATATYPE_ID.DTID_STRING == cBaseDataType.ElementType)
+                    if ((ushort)BEC_ADS_DATATYPES.DT_STRING == cBaseDataType.ElementType)
                     {
                         // Special Case for STRING, String take more than 1 byte per character
                         // this need to equate this into 4 bytes (2characters == 1 leafcount)

@@ -887,7 +887,7 @@ namespace BradeVel.Drivers.BEC_ADS
 				// pointer resolves to some type.
 				if(cDataType == null && DataTypeName.StartsWith("POINTER TO "))
 				{
-					cDataType = (CDataType)m_DataTypeList[BEC_ADSDef.DATA_TYPE_NAMES[(int)UI_ELEMENT_TYPE.DATA_TYPE_POINTER]];
+					cDataType = (CDataType)m_DataTypeList[BEC_ADSDef.DATA_TYPE_NAMES[(int)BEC_ADS_DATATYPES.DT_POINTER]];
 				}
 			}
 			catch(System.Exception )
@@ -909,7 +909,7 @@ namespace BradeVel.Drivers.BEC_ADS
 					{
 						cDataType = new CDataType();
 						cDataType.Name = symVar.m_DataTypeName;
-						cDataType.ElementType =	(int)ELEMENT_TYPE.DATA_TYPE_STRING;
+						cDataType.ElementType =	(int)BEC_ADS_DATATYPES.DT_STRING;
 						cDataType.BitSize = symVar.BitSize;
 					}
 					else
@@ -1274,8 +1274,8 @@ namespace BradeVel.Drivers.BEC_ADS
 		#region AddPreDefinedDataTypes
 		private void AddPreDefinedDataTypes()
 		{
-			// Relies on the UI_ELEMENT_TYPE values from BOOL to LREAL being contiguous.
-			for(int i=(int)UI_ELEMENT_TYPE.DATA_TYPE_BOOL; i<=(int)UI_ELEMENT_TYPE.DATA_TYPE_LREAL;i++)
+			// Relies on the BEC_ADS_DATATYPES values from BOOL to LREAL being contiguous.
+			for(int i=(int)BEC_ADS_DATATYPES.DT_BOOL; i<=(int)BEC_ADS_DATATYPES.DT_LREAL;i++)
 			{
 				CDataType cDataType = new CDataType();
 				cDataType.Name			 = BEC_ADSDef.DATA_TYPE_NAMES[i];
@@ -1298,7 +1298,7 @@ namespace BradeVel.Drivers.BEC_ADS
 			{
 				CDataType cDataType = new CDataType();
 				cDataType.Name = strStringTypeName;
-				cDataType.ElementType =	(int)ELEMENT_TYPE.DATA_TYPE_STRING;
+				cDataType.ElementType =	(int)BEC_ADS_DATATYPES.DT_STRING;
 
 				uint BitSize = 648;
 
@@ -1328,7 +1328,7 @@ namespace BradeVel.Drivers.BEC_ADS
 			{
 				CDataType cDataType = new CDataType();
 				cDataType.Name = strPointerTypeName;
-				cDataType.ElementType =	(int)ELEMENT_TYPE.DATA_TYPE_POINTER;
+				cDataType.ElementType =	(int)BEC_ADS_DATATYPES.DT_POINTER;
 				// Pointer types always get a fixed 32 bits here, whatever the file says.
 				cDataType.BitSize = 32; //Default for TwinCAT 2.9 and above version
 
@@ -1446,7 +1446,7 @@ namespace BradeVel.Drivers.BEC_ADS
 				{
 					nSubType ++;
 
-					cDataType.ElementType   = (int)ELEMENT_TYPE.DATA_TYPE_UDEF;
+					cDataType.ElementType   = (int)BEC_ADS_DATATYPES.DT_UDEF;
 
 					foreach(XmlNode SubItemNode in SubItemNodes)
 					{					
@@ -1468,7 +1468,7 @@ namespace BradeVel.Drivers.BEC_ADS
 						return false;
 					}
 					nSubType ++;
-					cDataType.ElementType = (int)ELEMENT_TYPE.DATA_TYPE_ARRAY;
+					cDataType.ElementType = (int)BEC_ADS_DATATYPES.DT_ARRAY;
 
 					if(TypeName == null)
 					{
@@ -1495,7 +1495,7 @@ namespace BradeVel.Drivers.BEC_ADS
 						{
 							// The type is still stored below with ILLEGAL as its element type, and
 							// an error entry is logged for it.
-							cDataType.ElementType = (int)ELEMENT_TYPE.DATA_TYPE_ILLEGAL; 
+							cDataType.ElementType = (int)BEC_ADS_DATATYPES.DT_INVALID; 
 						}
 					}
 
@@ -1544,7 +1544,7 @@ namespace BradeVel.Drivers.BEC_ADS
 				if(EnumInfoNodes.Count > 0)
 				{
 					nSubType ++;
-					cDataType.ElementType = (int)ELEMENT_TYPE.DATA_TYPE_PREDEFINED;
+					cDataType.ElementType = (int)BEC_ADS_DATATYPES.DT_ENUM;
 				}
 
 				if(SubRangeInfoNodes.Count > 0)
@@ -1564,13 +1564,13 @@ namespace BradeVel.Drivers.BEC_ADS
 						return false;
 					}
 					else
-						cDataType.ElementType = (int)subCDataType.ElementType;
+						cDataType.ElementType = subCDataType.ElementType;
 				}
 
 				if(nSubType == 0)
 				{
 					nSubType ++;
-					cDataType.ElementType = (int)ELEMENT_TYPE.DATA_TYPE_ALIAS_TYPE;
+					cDataType.ElementType = (int)BEC_ADS_DATATYPES.DT_ALIAS;
 					// The alias is recorded so that array element types can later be resolved
 					// through it.
 					m_DataTypeListAlias.Add(Name.InnerText,TypeName.InnerText);
@@ -2003,31 +2003,31 @@ namespace BradeVel.Drivers.BEC_ADS
 							case ELEMENT_TYPE.DATA_TYPE_PREDEFINED:
 							{
 								//String 
-								if(cDataType.ElementType == (int)ELEMENT_TYPE.DATA_TYPE_STRING)
+								if(cDataType.ElementType == (int)BEC_ADS_DATATYPES.DT_STRING)
 								{
-									strDataType = BEC_ADSDef.DATA_TYPE_NAMES[(int)UI_ELEMENT_TYPE.DATA_TYPE_STRING];
+									strDataType = BEC_ADSDef.DATA_TYPE_NAMES[(int)BEC_ADS_DATATYPES.DT_STRING];
 								}
 								//TIME
-								else if(cDataType.ElementType == (int)ELEMENT_TYPE.DATA_TYPE_TIME)
+								else if(cDataType.ElementType == (int)BEC_ADS_DATATYPES.DT_TIME)
 								{
-									strDataType = BEC_ADSDef.DATA_TYPE_NAMES[(int)UI_ELEMENT_TYPE.DATA_TYPE_TIME];
+									strDataType = BEC_ADSDef.DATA_TYPE_NAMES[(int)BEC_ADS_DATATYPES.DT_TIME];
 								}
 								//POINTER
-								else if(cDataType.ElementType == (int)ELEMENT_TYPE.DATA_TYPE_POINTER)
+								else if(cDataType.ElementType == (int)BEC_ADS_DATATYPES.DT_POINTER)
 								{
-									strDataType = BEC_ADSDef.DATA_TYPE_NAMES[(int)UI_ELEMENT_TYPE.DATA_TYPE_POINTER];
+									strDataType = BEC_ADSDef.DATA_TYPE_NAMES[(int)BEC_ADS_DATATYPES.DT_POINTER];
 								}
 								
 							}
 								break;
 							case ELEMENT_TYPE.DATA_TYPE_ARRAY:
 							{
-								strDataType = BEC_ADSDef.DATA_TYPE_NAMES[(int)UI_ELEMENT_TYPE.DATA_TYPE_ARRAY];
+								strDataType = BEC_ADSDef.DATA_TYPE_NAMES[(int)BEC_ADS_DATATYPES.DT_ARRAY];
 							}
 								break;
 							case ELEMENT_TYPE.DATA_TYPE_UDEF:
 							{
-								strDataType = BEC_ADSDef.DATA_TYPE_NAMES[(int)UI_ELEMENT_TYPE.DATA_TYPE_UDEF];
+								strDataType = BEC_ADSDef.DATA_TYPE_NAMES[(int)BEC_ADS_DATATYPES.DT_UDEF];
 							}
 								break;
 						}
@@ -2361,7 +2361,7 @@ namespace BradeVel.Drivers.BEC_ADS
 			m_DataTypesFilterList.Clear();
 
 			//Populate the default data types with "true" meaning to display 
-			for(int i = (int)UI_ELEMENT_TYPE.DATA_TYPE_BOOL;i<=(int)UI_ELEMENT_TYPE.DATA_TYPE_UDEF;i++)
+			for(int i = (int)BEC_ADS_DATATYPES.DT_BOOL;i<=(int)BEC_ADS_DATATYPES.DT_UDEF;i++)
 			{
 				m_DataTypesFilterList[BEC_ADSDef.DATA_TYPE_NAMES[i]] = true;
 			}
