@@ -870,6 +870,9 @@ namespace BradeVel.Drivers.BEC_ADS
 				btTPYFileNew.Enabled = false;
 				btTPYFileEdit.Enabled = true;	//モデル状態の表示を行うので有効状態
 			}
+			// Where the index changes before SelectionChangeCommitted is raised (or without it),
+			// the port follows the series here; a second call for the same change does nothing.
+			PLC_SeriesChanged();
 			m_LastSelectedModelIndex = cbPlcSeries.SelectedIndex;
 		}
 

@@ -77,7 +77,7 @@ namespace BradeVel.Host
 			foreach (KeyValuePair<string, string> h in m_Host) lines.Add("H\t" + h.Key + "\t" + h.Value);
 			foreach (KeyValuePair<string, string> p in Api.Properties) lines.Add("P\t" + p.Key + "\t" + p.Value);
 			foreach (KeyValuePair<ushort, byte[]> e in Api.ExtFiles) lines.Add("E\t" + e.Key + "\t" + Convert.ToBase64String(e.Value));
-			File.WriteAllLines(Path, lines.ToArray(), Encoding.UTF8);
+			File.WriteAllLines(Path, lines.ToArray(), new UTF8Encoding(false));
 		}
 
 		public void PrintProperties()
