@@ -43,8 +43,8 @@ namespace BradeVel.Drivers.BEC_ADS
             string strString = string.Format("{0}.String", GetType().Namespace);
             m_rmString = new ResourceManager(strString, Assembly.GetExecutingAssembly());
             // Upper limit in bytes on the combined size of all symbol files, including the 8-byte
-            // base counted in CheckEXTFileSize.
-            m_ulMaxEXTFileSize = 524288;
+            // base counted in CheckEXTFileSize; MaxEXTFileSize of BEC_ADS.xml (512 KB by default).
+            m_ulMaxEXTFileSize = new BEC_ADS_Config().m_ulMaxEXTFileSize;
         }
 
         public bool LoadEXTFile(IDriverAPIs api, int MaxModelNumber)

@@ -1183,6 +1183,7 @@ namespace BradeVel.Drivers.BEC_ADS
 			bool bRetVal = false;
 			m_DataTypeList.Clear();
 			m_ErrorDataTypeList.Clear();
+			m_DataTypeListAlias.Clear();
 			m_DataTypeNeedToUpdateList.Clear();
 			m_AvailableSymbolList.Clear();
 			// Every import starts from scratch, so the current selection is discarded.
@@ -1488,15 +1489,10 @@ namespace BradeVel.Drivers.BEC_ADS
 						// This can rewrite the element's text in the loaded XML document, so the
 						// later steps see the resolved base type name.
 						string strBaseType = ProcessAliasedDataType(TypeName.InnerText);
+						// Any other element type (a struct, an enum) stays as named; an array of a
+						// type that the list does not hold is left out when it is stored.
 						if (strBaseType != null)
 							TypeName.InnerText = strBaseType;
-						else if(!BEC_ADSDef.IsBaseDataTypeSymbol(TypeName.InnerText) && 
-							!TypeName.InnerText.StartsWith("STRING("))
-						{
-							// The type is still stored below with ILLEGAL as its element type, and
-							// an error entry is logged for it.
-							cDataType.ElementType = (int)BEC_ADS_DATATYPES.DT_INVALID; 
-						}
 					}
 
 					#endregion
@@ -1614,12 +1610,13 @@ namespace BradeVel.Drivers.BEC_ADS
 				else if(cSubNode.Name == SECTION_TYPE)
 				{	
 					cSubItem.m_DataTypeName = cSubNode.InnerText;
-					// A Pointer attribute turns the member type into "POINTER TO X", which
-					// getDataTypeFromList maps to the generic pointer type.
+					// A Pointer attribute turns the member type into "POINTER TO X", which is
+					// added to the list as a pointer type, as for a pointer symbol.
 					XmlAttribute xmlAttributes = cSubNode.Attributes[SECTION_TYPE_ATTR_POINTER];
 					if(xmlAttributes != null)
 					{
 						cSubItem.m_DataTypeName = "POINTER TO " +  cSubNode.InnerText;
+						AddPointerDataType(cSubItem.m_DataTypeName);
 					}
 					else if(cSubItem.m_DataTypeName.StartsWith("STRING("))
 					{
@@ -2300,9 +2297,8 @@ namespace BradeVel.Drivers.BEC_ADS
 					string strMessage = String.Format(m_RM.GetString("CONF_MSG_LOG_ERRORS"),alErrorInfo.Count);
 					if(DialogResult.Yes == MessageBox.Show(strMessage, m_RM.GetString("ERR_MSG_SYM_FILE_TITLE"),MessageBoxButtons.YesNo))
 					{
-						// The default log name is the symbol file path without its extension. A
-						// path with no dot throws, and the catch below drops the log silently.
-						SaveFileDialog.FileName = m_strTPYFile.Substring(0,m_strTPYFile.LastIndexOf('.'));
+						// The default log name is the symbol file path without its extension.
+						SaveFileDialog.FileName = Path.Combine(Path.GetDirectoryName(m_strTPYFile), Path.GetFileNameWithoutExtension(m_strTPYFile));
 
 						if(SaveFileDialog.ShowDialog() != DialogResult.OK)
 							return;

@@ -781,10 +781,11 @@ namespace BradeVel.Drivers.BEC_ADS
         {
             try
             {
-                // For "C:\\proj\\Line1.tpy", nStart points past the last backslash and nDelta is
-                // the length up to the dot, so the result is "Line1". A path without a dot in its
-                // file part gives a negative length, and the exception leaves the name unchanged.
-                int nStart = strFile.LastIndexOf("\\") + 1;
+                // For "C:\\proj\\Line1.tpy" or "/proj/Line1.tpy", nStart points past the last
+                // separator and nDelta is the length up to the dot, so the result is "Line1". A path
+                // without a dot in its file part gives a negative length, and the exception leaves
+                // the name unchanged.
+                int nStart = strFile.LastIndexOfAny(new char[] { '\\', '/' }) + 1;
                 int nDelta = strFile.LastIndexOf(".") - nStart;
 
                 string strName = strFile.Substring(nStart, nDelta);

@@ -102,7 +102,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 				Ui.Raise(a, "OnKeyDown", new KeyEventArgs(Keys.Right));
 				Assert.Same(b, box.ActiveControl);
 
-				using (Dialogs dialogs = new Dialogs("OK"))
+				using (Dialogs dialogs = new Dialogs { { "AMS Net ID", "OK" } })
 				{
 					b.Text = "300";
 					Assert.Equal(new[] { "AMS Net ID" }, dialogs.Seen);

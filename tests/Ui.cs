@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
@@ -6,45 +7,59 @@ using System.Windows.Forms;
 namespace BradeVel.Drivers.BEC_ADS.Tests
 {
 	/// <summary>
-	/// Answers the modal dialogs that open while it lives: each new dialog gets the next answer
-	/// (the text or name of the button to press); its caption is kept in Seen.
+	/// Answers the modal dialogs that open while it lives, by caption: the answer is the text or
+	/// name of the button to press, or an action on the dialog (false: close it). The last answer
+	/// given for a caption serves every later dialog with that caption. Captions seen are kept.
 	/// </summary>
-	internal sealed class Dialogs : IDisposable
+	internal sealed class Dialogs : IDisposable, IEnumerable
 	{
 		public readonly List<string> Seen = new List<string>();
-		private readonly Queue<Func<Form, bool>> m_Answers = new Queue<Func<Form, bool>>();
+		private readonly Dictionary<string, Queue<Func<Form, bool>>> m_Answers = new Dictionary<string, Queue<Func<Form, bool>>>();
 		private readonly HashSet<Form> m_Known = new HashSet<Form>();
 		private readonly Timer m_Timer = new Timer();
 
-		public Dialogs(params object[] answers)
+		public Dialogs()
 		{
-			foreach (object answer in answers)
-			{
-				Func<Form, bool> act = answer as Func<Form, bool>;
-				string button = answer as string;
-				m_Answers.Enqueue(act ?? (f => Ui.Click(f, button)));
-			}
 			foreach (Form form in Application.OpenForms) m_Known.Add(form);
 			m_Timer.Interval = 50;
 			m_Timer.Tick += delegate { Answer(); };
 			m_Timer.Start();
 		}
 
+		public void Add(string caption, string button)
+		{
+			Add(caption, f => Ui.Click(f, button));
+		}
+
+		public void Add(string caption, Func<Form, bool> answer)
+		{
+			if (!m_Answers.ContainsKey(caption)) m_Answers[caption] = new Queue<Func<Form, bool>>();
+			m_Answers[caption].Enqueue(answer);
+		}
+
 		private void Answer()
 		{
-			foreach (Form form in new List<Form>(EnumerateForms()))
+			List<Form> forms = new List<Form>();
+			foreach (Form form in Application.OpenForms) forms.Add(form);
+			foreach (Form form in forms)
 			{
 				if (m_Known.Contains(form) || !form.Visible || !form.Modal) continue;
 				m_Known.Add(form);
 				Seen.Add(form.Text);
-				if (m_Answers.Count == 0 || !m_Answers.Dequeue()(form)) form.Close();
+				Queue<Func<Form, bool>> answers;
+				Func<Form, bool> answer = null;
+				if (m_Answers.TryGetValue(form.Text, out answers))
+					answer = answers.Count > 1 ? answers.Dequeue() : answers.Peek();
+				// Answered from the dialog's own message loop, so that the dialogs it opens are
+				// answered in turn.
+				form.BeginInvoke((MethodInvoker)delegate { if (answer == null || !answer(form)) form.Close(); });
 				return;
 			}
 		}
 
-		private static IEnumerable<Form> EnumerateForms()
+		public IEnumerator GetEnumerator()
 		{
-			foreach (Form form in Application.OpenForms) yield return form;
+			return Seen.GetEnumerator();
 		}
 
 		public void Dispose()
@@ -72,6 +87,20 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 					return true;
 				}
 				if (Click(control, button)) return true;
+			}
+			return false;
+		}
+
+		/// <summary>Types a path into a file dialog and presses its Open or Save button.</summary>
+		public static bool ChooseFile(Form dialog, string path)
+		{
+			foreach (Control control in dialog.Controls)
+			{
+				if (control is ComboBox && ((ComboBox)control).DropDownStyle != ComboBoxStyle.DropDownList)
+				{
+					control.Text = path;
+					return Click(dialog, "Open") || Click(dialog, "Save");
+				}
 			}
 			return false;
 		}
