@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Media;
 using System.Reflection;
 using System.Resources;
 using System.Runtime.CompilerServices;
@@ -94,8 +95,24 @@ public class DeviceControl : DriverControl
 
 	private bool m_bUpdateSelection = true;
 
-	[DllImport("user32.dll")]
-	private static extern int MessageBeep(uint n);
+	[DllImport("user32.dll", EntryPoint = "MessageBeep")]
+	private static extern int NativeMessageBeep(uint n);
+
+	/// <summary>
+	/// Where user32.dll does not provide MessageBeep (Mono), the system beep is played instead.
+	/// </summary>
+	private static int MessageBeep(uint n)
+	{
+		try
+		{
+			return NativeMessageBeep(n);
+		}
+		catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+		{
+			SystemSounds.Beep.Play();
+			return 0;
+		}
+	}
 
 	public DeviceControl()
 	{
@@ -1298,7 +1315,12 @@ public class DeviceControl : DriverControl
 				dataType = true;
 			}
 			// The path is taken from the tree selection, not from tbSymbolName. Typed text only
-			// counts once tbSymbolName_TextChanged has matched it to a node.
+			// counts once tbSymbolName_TextChanged has matched it to a node; a greyed node is a
+			// type this group refuses.
+			if (this.tvSymbolNameList.SelectedNode != null && this.tvSymbolNameList.SelectedNode.ForeColor == clrDisabledItem)
+			{
+				return uint.MaxValue;
+			}
 			string deviceString = getFullPath(this.tvSymbolNameList.SelectedNode);
 			// Only enabled index spinners are appended. Example: a two-dimension array with
 			// spinners 3 and 4 gives "Name[3,4]".
@@ -1427,9 +1449,10 @@ public class DeviceControl : DriverControl
 			treeNode.Nodes.Add("Dummy").Tag = null;
 			break;
 		}
-		// A greyed parent makes all of its children greyed. The grey colour is the marker that
-		// AfterSelect checks to refuse a selection.
-		if (trParentNode != null && trParentNode.ForeColor == clrDisabledItem)
+		// A greyed parent makes all of its children greyed, except an element of an array of
+		// structs, whose members are picked. The grey colour is the marker by which AfterSelect
+		// and the save refuse a selection.
+		if (trParentNode != null && trParentNode.ForeColor == clrDisabledItem && !((CTreeNodeInfo)trParentNode.Tag).bIsArrayOfUdef)
 		{
 			treeNode.ForeColor = clrDisabledItem;
 		}
@@ -1757,6 +1780,8 @@ public class DeviceControl : DriverControl
 		}
 		else
 		{
+			// Leaves no index spinner of an earlier array enabled.
+			UpdateArrayControls(dataType, null, num);
 			UpdateBitCombo(dataType, num);
 		}
 	}
