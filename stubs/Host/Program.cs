@@ -5,8 +5,13 @@
 //   name                      the driver's name and maker name
 //   open <group>              the page for a group in a dialog (OK saves the project)
 //   summary <key>             the summary text for "[node,summary]" or "[lan,summary]"
+//   node-added <model>        a node using the model was added or copied
+//   node-deleted <model>      a node using the model was deleted
+//   copy <model> <file> <address...>  the tags named by the addresses, with their types, into a file
+//   paste <model> <file>      the tags and types of a copy file into the model
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 using BradeVel.BaseClasses.EditDriver;
 
@@ -39,9 +44,44 @@ namespace BradeVel.Host
 				case "summary":
 					Console.WriteLine(project.Property.GetPropertySummary(Project.DriverID, rest[0]));
 					return 0;
+				case "node-added":
+					project.Property.NodeAdded(Project.DriverID, ushort.Parse(rest[0]));
+					project.Save();
+					project.PrintProperties();
+					return 0;
+				case "node-deleted":
+					project.Property.NodeDeleted(Project.DriverID, ushort.Parse(rest[0]));
+					project.Save();
+					project.PrintProperties();
+					return 0;
+				case "copy":
+					return Copy(project, ushort.Parse(rest[0]), rest[1], rest.GetRange(2, rest.Count - 2).ToArray());
+				case "paste":
+					uint result = project.Property.MergeExtraSoftPLCInfo(Project.DriverID, ushort.Parse(rest[0]), new string[0], File.ReadAllBytes(rest[1]));
+					Console.WriteLine("merge result: " + result);
+					if (result == 1) project.Save();
+					return result == 100 ? 1 : 0;
 			}
 			Console.Error.WriteLine("unknown command: " + args[1]);
 			return 2;
+		}
+
+		/// <summary>Copies the tags named by the editor's address strings, e.g. "[PLC1]MAIN.stValue.x".</summary>
+		private static int Copy(Project project, ushort model, string file, string[] addresses)
+		{
+			byte[] data = null;
+			if (project.Property.NeedExtraSoftPLCInfo(Project.DriverID, model))
+			{
+				project.Property.ObtainExtraSoftPLCInfo(Project.DriverID, model, addresses, out data);
+			}
+			if (data == null)
+			{
+				Console.Error.WriteLine("nothing to copy");
+				return 1;
+			}
+			File.WriteAllBytes(file, data);
+			Console.WriteLine(data.Length + " bytes");
+			return 0;
 		}
 
 		/// <summary>
