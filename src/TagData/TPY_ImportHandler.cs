@@ -1,4 +1,4 @@
-using BEC_ADS_SelectTagControl;
+using static BradeVel.Drivers.BEC_ADS.BEC_ADS_SelectTagControl;
 using BradeVel.BaseClasses.EditDriver.TagData;
 using BradeVel.BaseClasses.EditDriver.TagData.Form;
 using System;
@@ -57,7 +57,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
             returnData = (CDataTypeEx)m_DataTypeList[DataTypeName];
             if ((null == returnData) && DataTypeName.StartsWith("POINTER TO "))
             {
-                returnData = (CDataTypeEx)m_DataTypeList[BEC_ADSDef.DATA_TYPE_NAMES[(int)DataType.DATA_TYPE_POINTER]];
+                returnData = (CDataTypeEx)m_DataTypeList[BEC_ADSDef.DATA_TYPE_NAMES[(int)BEC_ADS_DATATYPES.DT_POINTER]];
             }
             return returnData;
         }
@@ -449,8 +449,8 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
         /// </summary>
         private void AddPreDefinedDataTypes()
         {
-            for (int i = (int)DataType.DATA_TYPE_BOOL;
-                i <= (int)DataType.DATA_TYPE_POINTER + 1; i++)
+            for (int i = (int)BEC_ADS_DATATYPES.DT_BOOL;
+                i <= (int)BEC_ADS_DATATYPES.DT_POINTER + 1; i++)
             {
                 CDataTypeEx newDataType = new CDataTypeEx();
                 newDataType.Name = BEC_ADSDef.DATA_TYPE_NAMES[i];

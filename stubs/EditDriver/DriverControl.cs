@@ -49,6 +49,21 @@ namespace BradeVel.BaseClasses.EditDriver
 			if (Closed != null) Closed(sender, e);
 		}
 
+		/// <summary>Whether the page wants the addresses that screens use (NotifyUsingAddressName).</summary>
+		public virtual bool NeedObtainAddressName() { return false; }
+
+		public virtual uint NotifyUsingAddressName(string plcName, AddressInformation[] informations) { return 0; }
+
+		/// <summary>The editor's default values for the page's keys, set by the host.</summary>
+		public static readonly Dictionary<string, string> DefaultValues = new Dictionary<string, string>();
+
+		/// <summary>Puts the default values into the property bag and loads the page from it.</summary>
+		public uint SetDefaultValue(bool bLoad)
+		{
+			foreach (KeyValuePair<string, string> value in DefaultValues) m_api[value.Key] = value.Value;
+			return bLoad ? DoDataExchange(false) : 0;
+		}
+
 		/// <summary>Runs the page's exchange in summary mode and returns the text it built.</summary>
 		public object GetSummary()
 		{

@@ -23,7 +23,7 @@ namespace BradeVel.BaseClasses.EditDriver
 		}
 	}
 
-	public class DriverProperty
+	public class DriverProperty : IDriverProperty
 	{
 		private readonly Dictionary<uint, IDriverAPIs> m_Apis = new Dictionary<uint, IDriverAPIs>();
 
@@ -32,11 +32,16 @@ namespace BradeVel.BaseClasses.EditDriver
 		public uint PlcCode;
 		public bool TagImportSupported = true;
 		public bool IsTagPlc { get; set; }
+		/// <summary>The driver ID of the last call.</summary>
+		public uint CurrentDriverID { get; private set; }
+		/// <summary>The driver's tag files as the project keeps them (XML), by model.</summary>
+		public readonly SortedDictionary<ushort, string> TagFiles = new SortedDictionary<ushort, string>();
 		public TagManager TagManager { get; set; }
 
 		/// <summary>One API object per driver ID, made on first use.</summary>
 		public IDriverAPIs DriverAPIs(uint DriverID)
 		{
+			CurrentDriverID = DriverID;
 			IDriverAPIs api;
 			if (!m_Apis.TryGetValue(DriverID, out api))
 			{
@@ -49,6 +54,10 @@ namespace BradeVel.BaseClasses.EditDriver
 		protected virtual IDriverAPIs NewDriverAPIsHelper() { return new DriverAPIs(); }
 
 		public uint GetPlcCode(uint DriverID) { return PlcCode; }
+
+		public virtual TagData.DriverTagData NewDriverTagDataHelper() { return new TagData.DriverTagData(PlcCode, true, this); }
+
+		public virtual TagData.TagFile NewTagFileHelper() { return new TagData.TagFile(true); }
 
 		public bool SupportTagImport(uint DriverID) { return TagImportSupported; }
 

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using BradeVel.BaseClasses.EditDriver.TagData.Form;
 using BradeVel.BaseClasses.EditDriver.TagData.Control;
 using BradeVel.Drivers.BEC_ADS.TagData.Controls;
-using BEC_ADS_SelectTagControl;
+using static BradeVel.Drivers.BEC_ADS.BEC_ADS_SelectTagControl;
 
 namespace BradeVel.Drivers.BEC_ADS.TagData.Form
 {
