@@ -5,6 +5,8 @@ using System.Resources;
 using System.Windows.Forms;
 
 using BradeVel.BaseClasses.EditDriver;
+using BradeVel.BaseClasses.EditDriver.TagData;
+using BradeVel.Drivers.BEC_ADS.TagData;
 
 namespace BradeVel.Drivers.BEC_ADS
 {
@@ -20,6 +22,16 @@ namespace BradeVel.Drivers.BEC_ADS
         protected override IDriverAPIs NewDriverAPIsHelper()
         {
             return new DriverAPIs();
+        }
+
+        public override DriverTagData NewDriverTagDataHelper()
+        {
+            return new BEC_ADS_DriverTagData(GetPlcCode(m_DriverID), true, this);
+        }
+
+        public override TagFile NewTagFileHelper()
+        {
+            return new BEC_ADS_TagFile(true);
         }
 
         public override IDriverControl NewGUI(uint DriverID, string Group)
@@ -38,7 +50,7 @@ namespace BradeVel.Drivers.BEC_ADS
             }
             else if (Group == "guimachinelan")
             {
-                ctl = new MachineLANControl();
+                ctl = new MachineLANControlTAG(this, GetPlcCode(DriverID));
             }
             else if (Group == "guibitdevice")
             {

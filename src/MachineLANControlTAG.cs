@@ -199,8 +199,9 @@ namespace BradeVel.Drivers.BEC_ADS
             if (!bSave)
             {
                 // The software PLC decision is made only when loading; a save reuses the mode
-                // chosen at the last load or radio button change.
+                // chosen at the last load or radio button change. The edit state follows the mode.
                 CheckSoftPLC();
+                SetExtEdit();
             }
 
             if (!m_UsingSoftPLC)
@@ -639,6 +640,8 @@ namespace BradeVel.Drivers.BEC_ADS
                 // In tag mode the combo index itself, 0 or 1, serves as the current model.
                 m_CurModel = cbPlcSeries.SelectedIndex;
 
+                // As in the base: the port follows the series whatever the order of the events.
+                PLC_SeriesChanged();
                 m_LastSelectedModelIndex = cbPlcSeries.SelectedIndex;
             }
             lbImportType.Enabled = lbTPYFile.Enabled;

@@ -32,13 +32,21 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			return Ui.Click(import, ">");
 		}
 
-		/// <summary>A node page whose node uses a new table imported from the sample.</summary>
-		internal static MachineLANControl PageWithSampleTable(DriverProperty property, params string[] symbols)
+		/// <summary>A new node's page with the PLC series and import type of symbol tables chosen.</summary>
+		internal static MachineLANControl PageForSymbolTables(DriverProperty property)
 		{
 			property.DriverAPIs(1)["[node],model"] = "0";
 			MachineLANControl page = (MachineLANControl)property.NewGUI(1, "guimachinelan");
 			page.DoDataExchange(false);
 			((ComboBox)page.ControlGet("cbPlcSeries")).SelectedIndex = 1;
+			((RadioButton)page.ControlGet("rbSymbol")).Checked = true;
+			return page;
+		}
+
+		/// <summary>A node page whose node uses a new table imported from the sample.</summary>
+		internal static MachineLANControl PageWithSampleTable(DriverProperty property, params string[] symbols)
+		{
+			MachineLANControl page = PageForSymbolTables(property);
 			using (Import(SampleTpy, symbols))
 			{
 				((Button)page.ControlGet("btTPYFileNew")).PerformClick();
@@ -124,11 +132,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 		public void CancelOnANewTableFreesItsSlot()
 		{
 			DriverProperty property = new DriverProperty();
-			IDriverAPIs api = property.DriverAPIs(1);
-			api["[node],model"] = "0";
-			MachineLANControl page = (MachineLANControl)property.NewGUI(1, "guimachinelan");
-			page.DoDataExchange(false);
-			((ComboBox)page.ControlGet("cbPlcSeries")).SelectedIndex = 1;
+			MachineLANControl page = PageForSymbolTables(property);
 			using (new Dialogs { { "Symbol Table", "Cancel" } })
 			{
 				((Button)page.ControlGet("btTPYFileNew")).PerformClick();
@@ -182,10 +186,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			try
 			{
 				DriverProperty property = new DriverProperty();
-				property.DriverAPIs(1)["[node],model"] = "0";
-				MachineLANControl page = (MachineLANControl)property.NewGUI(1, "guimachinelan");
-				page.DoDataExchange(false);
-				((ComboBox)page.ControlGet("cbPlcSeries")).SelectedIndex = 1;
+				MachineLANControl page = PageForSymbolTables(property);
 				bool stillOpen = false;
 				using (Dialogs dialogs = new Dialogs
 				{
