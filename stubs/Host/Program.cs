@@ -123,6 +123,10 @@ namespace BradeVel.Host
 			dialog.Controls.Add(page);
 			dialog.Controls.Add(ok);
 			dialog.Controls.Add(cancel);
+			if (page.NeedObtainAddressName())
+			{
+				page.NotifyUsingAddressName("PLC1", project.UsedAddresses());
+			}
 			page.DoDataExchange(false);
 			if (dialog.ShowDialog() != DialogResult.OK)
 			{

@@ -1,6 +1,6 @@
 // Example host: stands in for the HMI screen editor that loads the driver. It keeps what the
 // editor would keep for one node of the driver in a project file: the property bag, the EXT
-// data blocks and what the editor knows about the PLC.
+// data blocks, the tag files and what the editor knows about the PLC.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +37,7 @@ namespace BradeVel.Host
 				if (part[0] == "P") Api[part[1]] = part[2];
 				else if (part[0] == "E") Api.ExtFiles[ushort.Parse(part[1])] = Convert.FromBase64String(part[2]);
 				else if (part[0] == "H") SetHost(part[1], part[2]);
+				else if (part[0] == "T") Property.TagFiles[ushort.Parse(part[1])] = Encoding.UTF8.GetString(Convert.FromBase64String(part[2]));
 			}
 		}
 
@@ -44,7 +45,7 @@ namespace BradeVel.Host
 
 		/// <summary>
 		/// What the editor knows about the PLC: tagimport (true/false), tagplc (true/false),
-		/// plccode (number). Anything else is an InQuiry answer.
+		/// plccode (number), used (the addresses screens use). Anything else is an InQuiry answer.
 		/// </summary>
 		public void SetHost(string key, string value)
 		{
@@ -58,8 +59,25 @@ namespace BradeVel.Host
 					Property.TagManager = new TagManager();
 					Property.TagManager.TagPlcCodes.Add(Property.PlcCode);
 					break;
+				case "used": break;
 				default: Property.Inquiries[key] = uint.Parse(value); break;
 			}
+		}
+
+		/// <summary>The addresses screens use, from host.used ("model:address;...").</summary>
+		public AddressInformation[] UsedAddresses()
+		{
+			List<AddressInformation> used = new List<AddressInformation>();
+			string text;
+			if (m_Host.TryGetValue("used", out text))
+			{
+				foreach (string entry in text.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+				{
+					string[] part = entry.Split(new char[] { ':' }, 2);
+					used.Add(new AddressInformation { Model = ushort.Parse(part[0]), Address = part[1] });
+				}
+			}
+			return used.ToArray();
 		}
 
 		/// <summary>"key=value" sets a property, "host.key=value" a host setting.</summary>
@@ -77,6 +95,7 @@ namespace BradeVel.Host
 			foreach (KeyValuePair<string, string> h in m_Host) lines.Add("H\t" + h.Key + "\t" + h.Value);
 			foreach (KeyValuePair<string, string> p in Api.Properties) lines.Add("P\t" + p.Key + "\t" + p.Value);
 			foreach (KeyValuePair<ushort, byte[]> e in Api.ExtFiles) lines.Add("E\t" + e.Key + "\t" + Convert.ToBase64String(e.Value));
+			foreach (KeyValuePair<ushort, string> t in Property.TagFiles) lines.Add("T\t" + t.Key + "\t" + Convert.ToBase64String(Encoding.UTF8.GetBytes(t.Value)));
 			File.WriteAllLines(Path, lines.ToArray(), new UTF8Encoding(false));
 		}
 

@@ -125,6 +125,8 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
 
 		public TagImportControl()
 		{
+			Size = new Size(610, 420);
+			_SelectImportFilePanel.SetBounds(0, 0, 610, 36);
 			Label label = new Label();
 			label.Text = "File";
 			label.SetBounds(8, 12, 40, 18);

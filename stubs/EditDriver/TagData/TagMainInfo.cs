@@ -19,7 +19,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Form
 
 		public TagDataDialog()
 		{
-			StartPosition = FormStartPosition.CenterParent;
+			StartPosition = FormStartPosition.CenterScreen;
 			ShowInTaskbar = false;
 			MinimizeBox = false;
 			ClientSize = new Size(560, 440);
@@ -114,7 +114,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Form
 		{
 			Text = caption;
 			ClientSize = new Size(420, 110);
-			StartPosition = FormStartPosition.CenterParent;
+			StartPosition = FormStartPosition.CenterScreen;
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			PictureBox picture = new PictureBox();
 			picture.SetBounds(12, 12, 32, 32);
@@ -151,7 +151,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Form
 			Text = "Progress";
 			ClientSize = new Size(300, 40);
 			FormBorderStyle = FormBorderStyle.FixedToolWindow;
-			StartPosition = FormStartPosition.CenterParent;
+			StartPosition = FormStartPosition.CenterScreen;
 			m_Bar.SetBounds(10, 10, 280, 20);
 			Controls.Add(m_Bar);
 			m_Timer.Interval = 100;
@@ -204,6 +204,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
 
 		public TagMainInfoControl()
 		{
+			Size = new Size(640, 440);
 			_TagDataNameTitle.Text = "Tag file name";
 			_TagDataNameTitle.SetBounds(8, 10, 110, 20);
 			_TagDataName.Name = "_TagDataName";
