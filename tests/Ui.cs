@@ -14,6 +14,8 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 	internal sealed class Dialogs : IDisposable, IEnumerable
 	{
 		public readonly List<string> Seen = new List<string>();
+		/// <summary>The text of each message box seen (Mono's message box keeps it in msgbox_text).</summary>
+		public readonly List<string> Messages = new List<string>();
 		private readonly Dictionary<string, Queue<Func<Form, bool>>> m_Answers = new Dictionary<string, Queue<Func<Form, bool>>>();
 		private readonly HashSet<Form> m_Known = new HashSet<Form>();
 		private readonly Timer m_Timer = new Timer();
@@ -46,6 +48,8 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 				if (m_Known.Contains(form) || !form.Visible || !form.Modal) continue;
 				m_Known.Add(form);
 				Seen.Add(form.Text);
+				FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+				if (text != null) Messages.Add((string)text.GetValue(form));
 				Queue<Func<Form, bool>> answers;
 				Func<Form, bool> answer = null;
 				if (m_Answers.TryGetValue(form.Text, out answers))

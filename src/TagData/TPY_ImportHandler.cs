@@ -251,6 +251,12 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                         break;
                     case ELEMENT_TYPE.DATA_TYPE_ALIAS:
                         {
+                            // The aliased type is registered first, as an array's base type is, so
+                            // that a symbol of the alias finds the type it stands for.
+                            if (ParentDataType.AliasedType != null)
+                            {
+                                UpdateSubSymbolTypes((CDataTypeEx)ParentDataType.AliasedType, recursionLevel);
+                            }
                             m_DriverStorage.AddDataType(ParentDataType, true);
                             break;
                         }
@@ -765,6 +771,11 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                 // the Add below throw as well.
                 if (count == 0)
                 {
+                    // A string target is listed as the string types of members and symbols are.
+                    if (Type.InnerText.StartsWith("STRING("))
+                    {
+                        AddStringDataType(Type.InnerText);
+                    }
                     CDataTypeEx aliasedType = getDataTypeFromList(StripSubRangeInfo(Type.InnerText));
                     // The alias target may still be null if it is defined later in the file. Only
                     // the name pair in m_DataTypeListAlias is used for later lookups.
@@ -776,7 +787,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
             }
             catch (System.Exception ex)
             {
-                _importLog.AddLogWithResource(ImportLog.DataKind.DataKind_DataType, LogList.LogKind.Error, newDataType.Name, ex.Message);
+                _importLog.AddLog(ImportLog.DataKind.DataKind_DataType, LogList.LogKind.Error, newDataType.Name, ex.Message);
                 _importLog[ImportLog.DataKind.DataKind_DataType].ErrorCount++;
                 return false;
             }
@@ -1011,7 +1022,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
             }
             catch (System.Exception ex)
             {
-                _importLog.AddLogWithResource(ImportLog.DataKind.DataKind_DataType, LogList.LogKind.Error,
+                _importLog.AddLog(ImportLog.DataKind.DataKind_DataType, LogList.LogKind.Error,
                                               Name != null ? Name.InnerText : string.Empty, ex.Message);
                 _importLog[ImportLog.DataKind.DataKind_DataType].ErrorCount++;
                 return false;

@@ -182,11 +182,10 @@ namespace BradeVel.BaseClasses.EditDriver.TagData
 
 		/// <summary>
 		/// Puts what an import chose into the file: scopes, data types, then tags (each checked by
-		/// IsValidTagInfo). Returns the log of what went in and what did not.
+		/// IsValidTagInfo). What went in and what did not is added to the log.
 		/// </summary>
-		public ImportLog Import(ArrayList ScopeList, ArrayList DataTypeList, ArrayList TagList, string path)
+		public void Import(ArrayList ScopeList, ArrayList DataTypeList, ArrayList TagList, ImportLog log)
 		{
-			ImportLog log = new ImportLog(ImportLog.WorkKind.Import, path);
 			OverWriteMode mode = OverWriteMode.OverWriteAll;
 			if (!AddScopeInfo(new ScopeInfo(IsUseUnicodeString), true)) { }
 			ImportScopeInfo(log, ScopeList, ref mode);
@@ -210,7 +209,6 @@ namespace BradeVel.BaseClasses.EditDriver.TagData
 					log[ImportLog.DataKind.Tag].ErrorCount++;
 				}
 			}
-			return log;
 		}
 
 		/// <summary>The file as XML: its scopes, data types and tags.</summary>

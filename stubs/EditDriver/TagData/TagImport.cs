@@ -293,7 +293,8 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
 				if (_FilterDialog == null || _FilterDialog.IsDataTypeChosen(type.Name)) types.Add(type);
 			foreach (TagInfo tag in _TagList)
 				if (_FilterDialog == null || (_FilterDialog.IsScopeChosen(tag.ScopeName) && _FilterDialog.IsDataTypeChosen(tag.TypeName))) tags.Add(tag);
-			_ImportLog = _TagFile.Import(scopes, types, tags, _ImportFilePath.Text);
+			_ImportLog = _AnalyzeLog;
+			_TagFile.Import(scopes, types, tags, _ImportLog);
 			ImportCompleteShowDlg();
 			return true;
 		}
