@@ -1,6 +1,8 @@
 using System.Collections;
 using BradeVel.BaseClasses.EditDriver.TagData;
+using BradeVel.BaseClasses.EditDriver.TagData.Control;
 using BradeVel.BaseClasses.EditDriver.TagData.Form;
+using BradeVel.Drivers.BEC_ADS.TagData.Controls;
 
 namespace BradeVel.Drivers.BEC_ADS.TagData.TwinCAT
 {
@@ -24,6 +26,11 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.TwinCAT
 		public BEC_ADS_FilterOptionForm()
 		{
 			Text = BEC_ADS_TAG_Def.GetString("IMPORT_FILTER_TITLE");
+		}
+
+		protected override ScopeInfoItem NewScopeInfoItem(ScopeInfo scope)
+		{
+			return new BEC_ADS_ScopeInfoItem(false, scope);
 		}
 
 		protected override ArrayList SortScopes(ArrayList ScopeList)

@@ -144,6 +144,12 @@ namespace BradeVel.BaseClasses.EditDriver.TagData
 			{ 5, "The file is not a file of this PLC." },
 			{ 6, "The file is not a TwinCAT PLC project." },
 			{ 8, "The name exists already." },
+			{ 24, "A lower bound lies above its upper bound." },
+			{ 25, "The number of dimensions is not valid." },
+			{ 26, "A bound is out of range." },
+			{ 27, "The number of members is not valid." },
+			{ 28, "A member name is used twice." },
+			{ 29, "A member name is not valid." },
 			{ 9, "The name is not valid." },
 			{ 33, "The scope does not exist." },
 		};

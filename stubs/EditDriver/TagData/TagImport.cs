@@ -73,8 +73,14 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Form
 		{
 			_ScopeCheckList.Items.Clear();
 			_DataTypeCheckList.Items.Clear();
-			foreach (ScopeInfo scope in SortScopes(ScopeList)) _ScopeCheckList.Items.Add(scope, true);
+			foreach (ScopeInfo scope in SortScopes(ScopeList)) _ScopeCheckList.Items.Add(NewScopeInfoItem(scope), true);
 			foreach (TagDataType type in DataTypeList) _DataTypeCheckList.Items.Add(type.Name, true);
+		}
+
+		/// <summary>The list entry that shows a scope.</summary>
+		protected virtual ScopeInfoItem NewScopeInfoItem(ScopeInfo scope)
+		{
+			return new ScopeInfoItem(false, scope);
 		}
 
 		/// <summary>The order in which the scopes are offered.</summary>
@@ -86,7 +92,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Form
 		public bool IsScopeChosen(string name)
 		{
 			for (int i = 0; i < _ScopeCheckList.Items.Count; i++)
-				if (((ScopeInfo)_ScopeCheckList.Items[i]).Name == name) return _ScopeCheckList.GetItemChecked(i);
+				if (((ScopeInfoItem)_ScopeCheckList.Items[i]).Name == name) return _ScopeCheckList.GetItemChecked(i);
 			return true;
 		}
 

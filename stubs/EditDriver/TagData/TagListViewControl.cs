@@ -49,6 +49,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.VirtualMode
 			_TagPage.Controls.Add(_TagView);
 			Setup(m_DataTypeView, _DataTypePage, "_DataTypeView", "Name", "Kind");
 			Setup(m_ScopeView, _ScopePage, "_ScopeView", "Name");
+			_TagListViewTab.Name = "_TagListViewTab";
 			_TagListViewTab.Dock = DockStyle.Fill;
 			_TagListViewTab.TabPages.AddRange(new TabPage[] { _TagPage, _DataTypePage, _ScopePage });
 			_TagListViewTab.SelectedIndexChanged += delegate { Raise(SelectionChanged); };
