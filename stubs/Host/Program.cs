@@ -9,11 +9,14 @@
 //   node-deleted <model>      a node using the model was deleted
 //   copy <model> <file> <address...>  the tags named by the addresses, with their types, into a file
 //   paste <model> <file>      the tags and types of a copy file into the model
+//   tag-address <model>       the tree of a tag file's tags; prints the tag picked
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
 using BradeVel.BaseClasses.EditDriver;
+using BradeVel.BaseClasses.EditDriver.TagData;
+using BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode;
 
 namespace BradeVel.Host
 {
@@ -56,6 +59,8 @@ namespace BradeVel.Host
 					return 0;
 				case "copy":
 					return Copy(project, ushort.Parse(rest[0]), rest[1], rest.GetRange(2, rest.Count - 2).ToArray());
+				case "tag-address":
+					return TagAddress(project, ushort.Parse(rest[0]));
 				case "paste":
 					uint result = project.Property.MergeExtraSoftPLCInfo(Project.DriverID, ushort.Parse(rest[0]), new string[0], File.ReadAllBytes(rest[1]));
 					Console.WriteLine("merge result: " + result);
@@ -64,6 +69,36 @@ namespace BradeVel.Host
 			}
 			Console.Error.WriteLine("unknown command: " + args[1]);
 			return 2;
+		}
+
+		/// <summary>Shows a tag file's tags as the editor does when a part is bound to a tag.</summary>
+		private static int TagAddress(Project project, ushort model)
+		{
+			TagFile file = project.Property.NewDriverTagDataHelper().GetTagFile(model);
+			if (file == null)
+			{
+				Console.Error.WriteLine("no tag file with model " + model);
+				return 1;
+			}
+			BEC_ADS_TagAddressControl tree = new BEC_ADS_TagAddressControl(Project.DriverID);
+			Form dialog = new Form();
+			dialog.Text = file.Name;
+			dialog.ClientSize = new System.Drawing.Size(tree.Width, tree.Height + 40);
+			Button ok = new Button();
+			ok.Text = "OK";
+			ok.SetBounds(tree.Width - 90, tree.Height + 8, 80, 26);
+			ok.DialogResult = DialogResult.OK;
+			tree.TagPicked += delegate { dialog.DialogResult = DialogResult.OK; };
+			dialog.Controls.Add(tree);
+			dialog.Controls.Add(ok);
+			tree.SetTagFile(file);
+			if (dialog.ShowDialog() != DialogResult.OK || tree.SelectedTagName == null)
+			{
+				Console.WriteLine("no tag picked");
+				return 1;
+			}
+			Console.WriteLine(tree.SelectedTagName);
+			return 0;
 		}
 
 		/// <summary>Copies the tags named by the editor's address strings, e.g. "[PLC1]MAIN.stValue.x".</summary>

@@ -57,13 +57,23 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.VirtualMode
 		}
 
 		/// <summary>Shows a tag file's tags; null shows nothing.</summary>
+		/// <summary>Raised when a tag row is double-clicked.</summary>
+		public event EventHandler TagPicked;
+
 		public void SetTagFile(TagFile file)
 		{
+			TreeListViewObj.DoubleClick -= OnPicked;
+			TreeListViewObj.DoubleClick += OnPicked;
 			TagFileObj = file;
 			lblMessage.Text = string.Empty;
 			InitializeTreeListView();
 			InitializeScope();
 			BuildTree();
+		}
+
+		private void OnPicked(object sender, EventArgs e)
+		{
+			if (SelectedTagName != null && TagPicked != null) TagPicked(this, e);
 		}
 
 		/// <summary>The full name of the chosen row: scope, tag, member and element.</summary>
@@ -77,7 +87,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.VirtualMode
 				for (TreeListViewItem item = selected[0]; item != null; item = item.Parent)
 				{
 					string part = item.SubItems[0];
-					name = part.StartsWith("[") || name.Length == 0 || name.StartsWith("[") ? part + name : part + "." + name;
+					name = name.Length == 0 || name.StartsWith("[") ? part + name : part + "." + name;
 				}
 				return name;
 			}

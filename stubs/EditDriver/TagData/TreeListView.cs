@@ -46,7 +46,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.VirtualMode
 
 		internal TreeListView Owner
 		{
-			get { return Parent == null ? Nodes.OwnerView : Parent.Owner; }
+			get { return Nodes.OwnerView; }
 		}
 	}
 
@@ -68,8 +68,10 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.VirtualMode
 		public int Add(TreeListViewItem item)
 		{
 			TreeListView owner = m_Parent == null ? OwnerView : m_Parent.Owner;
-			if (owner != null && owner.CountItems() >= owner.MaxItemCount) return -1;
+			if (owner != null && owner.ItemCount >= owner.MaxItemCount) return -1;
+			if (owner != null) owner.ItemCount++;
 			item.Parent = m_Parent;
+			item.Nodes.OwnerView = owner;
 			m_Items.Add(item);
 			return m_Items.Count - 1;
 		}
@@ -81,6 +83,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.VirtualMode
 
 		public void Clear()
 		{
+			if (m_Parent == null && OwnerView != null) OwnerView.ItemCount = 0;
 			m_Items.Clear();
 		}
 
@@ -172,19 +175,8 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.VirtualMode
 			get { return base.FocusedItem as TreeListViewVirtualItem; }
 		}
 
-		internal int CountItems()
-		{
-			int count = 0;
-			Stack<TreeListViewItemCollection> open = new Stack<TreeListViewItemCollection>();
-			open.Push(Nodes);
-			while (open.Count > 0)
-				foreach (TreeListViewItem item in open.Pop())
-				{
-					count++;
-					open.Push(item.Nodes);
-				}
-			return count;
-		}
+		/// <summary>The items added since the tree was last cleared.</summary>
+		internal int ItemCount;
 
 		protected void ClearCache()
 		{

@@ -108,6 +108,11 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
             newTreeListViewObj.Text = TreeListViewObj.Text;
             newTreeListViewObj.View = TreeListViewObj.View;
             newTreeListViewObj.Visible = TreeListViewObj.Visible;
+            // The columns move to the replacement, as ReplaceTagView moves its two.
+            ColumnHeader[] columns = new ColumnHeader[TreeListViewObj.Columns.Count];
+            ((ICollection)TreeListViewObj.Columns).CopyTo(columns, 0);
+            TreeListViewObj.Columns.Clear();
+            newTreeListViewObj.Columns.AddRange(columns);
 
             // The field is reassigned before Add, so later base-class code that reads
             // TreeListViewObj works on the replacement and not on the removed control.

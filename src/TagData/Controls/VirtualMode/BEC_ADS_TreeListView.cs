@@ -16,8 +16,8 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
             TreeListViewItem oldFocused = FocusedItem != null ? FocusedItem.Item : null;
             SelectedTreeListViewItemCollection oldSelect =  SelectedItems;
             TreeListViewItem[] selArray = new TreeListViewItem[oldSelect.Count];
-            // The selection is copied into an array here, but the restore loop below walks
-            // oldSelect, which may already reflect the cleared indices.
+            // The selection is copied into an array here, because oldSelect reflects the indices
+            // cleared below; the restore loop walks the copy.
             oldSelect.CopyTo(selArray, 0);
 
             this.SelectedIndices.Clear();
@@ -40,7 +40,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
             nowChangeSelect = true;
             try
             {
-                foreach (TreeListViewItem item in oldSelect)
+                foreach (TreeListViewItem item in selArray)
                 {
                     int index = _ViewData.IndexOf(item);
                     // Items that were filtered out or collapsed away get index -1 and are dropped
