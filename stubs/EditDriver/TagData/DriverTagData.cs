@@ -272,13 +272,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData
 
 		protected void ExpandWidth()
 		{
-			int width = _SelectedTagDataList.Width;
-			using (Graphics g = _SelectedTagDataList.CreateGraphics())
-			{
-				foreach (object item in _SelectedTagDataList.Items)
-					width = Math.Max(width, (int)g.MeasureString(item.ToString(), _SelectedTagDataList.Font).Width + 20);
-			}
-			_SelectedTagDataList.DropDownWidth = width;
+			Form.TagDataDialog.FitDropDownWidth(_SelectedTagDataList);
 		}
 
 		protected virtual TagMainInfoForm NewTagMainInfoForm()

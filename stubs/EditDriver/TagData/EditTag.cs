@@ -75,13 +75,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control
 
 		protected void ExpandWidthList(ComboBox box)
 		{
-			int width = box.Width;
-			using (Graphics g = box.CreateGraphics())
-			{
-				foreach (object item in box.Items)
-					width = Math.Max(width, (int)g.MeasureString(item.ToString(), box.Font).Width + 20);
-			}
-			box.DropDownWidth = width;
+			Form.TagDataDialog.FitDropDownWidth(box);
 		}
 
 		protected virtual Form.EditScopeForm NewEditScopeForm()

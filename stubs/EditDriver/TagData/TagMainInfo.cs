@@ -46,6 +46,18 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Form
 			return true;
 		}
 
+		/// <summary>Widens a combo box's list to its longest entry.</summary>
+		public static void FitDropDownWidth(ComboBox box)
+		{
+			int width = box.Width;
+			using (Graphics g = box.CreateGraphics())
+			{
+				foreach (object item in box.Items)
+					width = Math.Max(width, (int)g.MeasureString(item.ToString(), box.Font).Width + 20);
+			}
+			box.DropDownWidth = width;
+		}
+
 		/// <summary>Puts the content above the OK/Cancel panel.</summary>
 		protected void SetContent(System.Windows.Forms.Control content)
 		{
