@@ -34,6 +34,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.VirtualMode
 		public TagAddressControl(uint DriverID)
 		{
 			this.DriverID = DriverID;
+			Size = new Size(760, 420);
 			lblScope.Text = "Scope";
 			lblScope.SetBounds(8, 10, 60, 18);
 			cmbScope.Name = "cmbScope";
@@ -45,7 +46,7 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.VirtualMode
 			lblMessage.Name = "lblMessage";
 			lblMessage.SetBounds(280, 10, 300, 18);
 			TreeListViewObj.Name = "TreeListViewObj";
-			TreeListViewObj.SetBounds(8, 34, 580, 360);
+			TreeListViewObj.SetBounds(8, 34, 744, 380);
 			TreeListViewObj.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
 			TreeListViewObj.MultiSelect = false;
 			TreeListViewObj.Columns.Add("Name", 180);
@@ -53,7 +54,6 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.VirtualMode
 			TreeListViewObj.Columns.Add("Address", 120);
 			TreeListViewObj.Columns.Add("Comment", 100);
 			Controls.AddRange(new System.Windows.Forms.Control[] { lblScope, cmbScope, cmbShowFilter, lblMessage, TreeListViewObj });
-			Size = new Size(596, 400);
 		}
 
 		/// <summary>Shows a tag file's tags; null shows nothing.</summary>

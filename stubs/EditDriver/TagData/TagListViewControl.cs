@@ -108,12 +108,25 @@ namespace BradeVel.BaseClasses.EditDriver.TagData.Control.VirtualMode
 			m_ScopeView.Nodes.Clear();
 			foreach (TagInfo tag in file.TagInfos) AddTagInfo(tag, addressText(tag));
 			foreach (TagDataType type in file.DataTypes)
-				m_DataTypeView.Nodes.Add(new TreeListViewItem(new string[] { type.Name, ((TagDataObject.TypeID)type.Type).ToString() }) { Tag = type });
+				m_DataTypeView.Nodes.Add(new TreeListViewItem(new string[] { type.Name, KindText(type.Type) }) { Tag = type });
 			foreach (ScopeInfo scope in file.ScopeInfos)
 				if (scope.Name.Length > 0) m_ScopeView.Nodes.Add(new TreeListViewItem(new string[] { scope.Name }) { Tag = scope });
 			m_DataTypeView.UpdateView();
 			m_ScopeView.UpdateView();
 			_TagView.UpdateView();
+		}
+
+		private static string KindText(uint type)
+		{
+			switch ((TagDataObject.TypeID)type)
+			{
+				case TagDataObject.TypeID.ARRAY: return "ARRAY";
+				case TagDataObject.TypeID.STRUCT: return "STRUCT";
+				case TagDataObject.TypeID.STRING: return "STRING";
+				case TagDataObject.TypeID.ENUM: return "ENUM";
+				case TagDataObject.TypeID.SUBRANGE: return "SUBRANGE";
+			}
+			return TagDataType.GetBaseDataTypeName((TagDataObject.TypeID)type);
 		}
 
 		private TreeListViewItem ScopeRow(string scope)
