@@ -53,7 +53,10 @@ namespace BradeVel.Host
 			switch (key)
 			{
 				case "tagimport": Property.TagImportSupported = bool.Parse(value); break;
-				case "plccode": Property.PlcCode = uint.Parse(value); break;
+				case "plccode":
+					Property.PlcCode = uint.Parse(value);
+					if (Property.TagManager != null) Property.TagManager.TagPlcCodes.Add(Property.PlcCode);
+					break;
 				case "tagplc":
 					Property.IsTagPlc = bool.Parse(value);
 					Property.TagManager = new TagManager();
