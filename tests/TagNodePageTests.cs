@@ -91,5 +91,31 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 				Assert.Single(dialogs.Seen);
 			}
 		}
+
+		[Fact]
+		public void EditWorksOnACopyOfTheTagFile()
+		{
+			DriverProperty property = new DriverProperty();
+			IDriverAPIs api = property.DriverAPIs(1);
+			api["[node],model"] = "0";
+			MachineLANControl page = OpenPage(property);
+			NewTagFile(page, f => true);
+			Assert.Equal(0u, page.DoDataExchange(true));
+
+			MachineLANControl again = OpenPage(property);
+			using (new Dialogs { { "Tag Data", f => { Ui.Get<TextBox>(f, "_TagDataName").Text = "Line1"; return Ui.Click(f, "Cancel"); } } })
+			{
+				((Button)again.ControlGet("btTPYFileEdit")).PerformClick();
+			}
+			Assert.Equal("TagFile1", again.ControlGet("cbTPYFile").Text);
+			using (new Dialogs { { "Tag Data", f => { Ui.Get<TextBox>(f, "_TagDataName").Text = "Line1"; return Ui.Click(f, "OK"); } } })
+			{
+				((Button)again.ControlGet("btTPYFileEdit")).PerformClick();
+			}
+			Assert.Equal(new object[] { "Line1" }, new System.Collections.ArrayList(((ComboBox)again.ControlGet("cbTPYFile")).Items).ToArray());
+			Assert.Equal(0u, again.DoDataExchange(true));
+			Assert.Contains("NAME=\"Line1\"", property.TagFiles[0x40]);
+			Assert.Equal("64", api["[node],model"]);
+		}
 	}
 }
