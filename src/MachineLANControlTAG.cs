@@ -695,6 +695,11 @@ namespace BradeVel.Drivers.BEC_ADS
                 {
                     cbTPYFile.SelectedIndex = backup_cbTPYFile;
                 }
+                // With nothing chosen yet, the node's own table is chosen, as in the base list.
+                if (cbTPYFile.SelectedIndex == -1 && m_CurModel > 0)
+                {
+                    cbTPYFile.SelectedItem = m_EXTFile.GetModelName(m_CurModel);
+                }
             }
         }
 

@@ -80,6 +80,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			Assert.Equal("1", api["[node],model"]);
 			Assert.Equal("Sample", api["[node],IOIFile"]);
 			Assert.Equal("00801", api["[node],ADSPort"]);
+			Assert.Contains("File: Sample", (string)property.GetPropertySummary(1, "[node,summary]"));
 
 			DriverStorage table = LoadTable(api, 1);
 			CDataType st = TypeOf(table, "MAIN.stValue");
