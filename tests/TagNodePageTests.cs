@@ -27,14 +27,21 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			}
 		}
 
+		/// <summary>A new node's page whose node uses a new, empty tag file.</summary>
+		private static MachineLANControl PageWithNewTagFile(DriverProperty property)
+		{
+			property.DriverAPIs(1)["[node],model"] = "0";
+			MachineLANControl page = OpenPage(property);
+			NewTagFile(page, f => true);
+			return page;
+		}
+
 		[Fact]
 		public void NewTagFileBecomesTheNodesModel()
 		{
 			DriverProperty property = new DriverProperty();
 			IDriverAPIs api = property.DriverAPIs(1);
-			api["[node],model"] = "0";
-			MachineLANControl page = OpenPage(property);
-			NewTagFile(page, f => true);
+			MachineLANControl page = PageWithNewTagFile(property);
 			Assert.Equal("TagFile1", page.ControlGet("cbTPYFile").Text);
 			Assert.Equal(0u, page.DoDataExchange(true));
 			Assert.Equal("064", api["[node],model"]);
@@ -51,9 +58,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 		{
 			DriverProperty property = new DriverProperty();
 			IDriverAPIs api = property.DriverAPIs(1);
-			api["[node],model"] = "0";
-			MachineLANControl page = OpenPage(property);
-			NewTagFile(page, f => true);
+			MachineLANControl page = PageWithNewTagFile(property);
 			ComboBox type = (ComboBox)page.ControlGet("cmbTwinCATType");
 			type.SelectedIndex = 1;
 			Ui.Raise(type, "OnSelectionChangeCommitted", System.EventArgs.Empty);
@@ -97,9 +102,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 		{
 			DriverProperty property = new DriverProperty();
 			IDriverAPIs api = property.DriverAPIs(1);
-			api["[node],model"] = "0";
-			MachineLANControl page = OpenPage(property);
-			NewTagFile(page, f => true);
+			MachineLANControl page = PageWithNewTagFile(property);
 			Assert.Equal(0u, page.DoDataExchange(true));
 
 			MachineLANControl again = OpenPage(property);
