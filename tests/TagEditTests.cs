@@ -151,16 +151,23 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 				dialogs.Add("Data Type", f =>
 				{
 					foreach (object item in Ui.Get<ComboBox>(f, "_BaseTypeList").Items) bases.Add(item.ToString());
-					Ui.Get<TextBox>(f, "_DataTypeName").Text = "ARR2";
+					TextBox name = Ui.Get<TextBox>(f, "_DataTypeName");
+					name.Text = "1abc";
 					Ui.Get<ComboBox>(f, "_BaseTypeList").Text = "ST_Inner";
+					Ui.Click(f, "OK");
+					name.Text = "ARR2";
 					Ui.Get<NumericUpDown>(f, "_Dimensions").Value = 7;
 					Ui.Click(f, "OK");
 					Ui.Get<NumericUpDown>(f, "_Dimensions").Value = 2;
 					DataGridView grid = Ui.Get<DataGridView>(f, "dgvArrayScale");
 					grid.Rows[0].SetValues("-2147483648", "1");
+					grid.Rows[1].SetValues("5", "1");
+					Ui.Click(f, "OK");
 					grid.Rows[1].SetValues("1", "5");
 					return Ui.Click(f, "OK");
 				});
+				dialogs.Add("Data Type", "OK");
+				dialogs.Add("Data Type", "OK");
 				dialogs.Add("Data Type", "OK");
 				dialogs.Add("Data Type", f =>
 				{
@@ -173,7 +180,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 				});
 				dialogs.Add("Data Type", "OK");
 				InTagDialog();
-				Assert.Equal(new[] { "The number of dimensions is not valid. (ARR2)" }, dialogs.Messages.ToArray());
+				Assert.Equal(new[] { "The name is not valid. (1abc)", "The number of dimensions is not valid. (ARR2)", "A lower bound lies above its upper bound. (ARR2)" }, dialogs.Messages.ToArray());
 			}
 			Assert.Contains("ST_Inner", bases);
 			Assert.DoesNotContain("ARRAY [1..3] OF ST_Inner", bases);
