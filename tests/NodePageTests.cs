@@ -6,10 +6,12 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 {
 	public class NodePageTests
 	{
-		private static MachineLANControl Open(DriverProperty property)
+		/// <summary>The node page as the editor opens it: loaded, in its dialog.</summary>
+		internal static MachineLANControl Open(DriverProperty property)
 		{
 			MachineLANControl page = (MachineLANControl)property.NewGUI(1, "guimachinelan");
 			Assert.Equal(0u, page.DoDataExchange(false));
+			Ui.Show(page);
 			return page;
 		}
 

@@ -36,8 +36,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 		internal static MachineLANControl PageForSymbolTables(DriverProperty property)
 		{
 			property.DriverAPIs(1)["[node],model"] = "0";
-			MachineLANControl page = (MachineLANControl)property.NewGUI(1, "guimachinelan");
-			page.DoDataExchange(false);
+			MachineLANControl page = NodePageTests.Open(property);
 			((ComboBox)page.ControlGet("cbPlcSeries")).SelectedIndex = 1;
 			((RadioButton)page.ControlGet("rbSymbol")).Checked = true;
 			return page;
@@ -257,8 +256,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			IDriverAPIs api = property.DriverAPIs(1);
 			Assert.Equal(0u, PageWithSampleTable(property, "MAIN.iCounter").DoDataExchange(true));
 			api["@bool@editextfile"] = false;
-			MachineLANControl page = (MachineLANControl)property.NewGUI(1, "guimachinelan");
-			page.DoDataExchange(false);
+			MachineLANControl page = NodePageTests.Open(property);
 			Assert.Equal("View...", page.ControlGet("btTPYFileEdit").Text);
 			Assert.False(page.ControlGet("cbPlcSeries").Enabled);
 			bool canDelete = true, canImport = true;

@@ -7,15 +7,6 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 {
 	public class TagNodePageTests
 	{
-		/// <summary>A new node's page in a dialog, with the PLC series of symbol files chosen.</summary>
-		internal static MachineLANControl OpenPage(DriverProperty property)
-		{
-			MachineLANControl page = (MachineLANControl)property.NewGUI(1, "guimachinelan");
-			Assert.Equal(0u, page.DoDataExchange(false));
-			Ui.Show(page);
-			return page;
-		}
-
 		/// <summary>Makes a new tag file from the node page; the tag dialog does what the action says.</summary>
 		internal static void NewTagFile(MachineLANControl page, System.Func<Form, bool> inTagDialog)
 		{
@@ -31,7 +22,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 		private static MachineLANControl PageWithNewTagFile(DriverProperty property)
 		{
 			property.DriverAPIs(1)["[node],model"] = "0";
-			MachineLANControl page = OpenPage(property);
+			MachineLANControl page = NodePageTests.Open(property);
 			NewTagFile(page, f => true);
 			return page;
 		}
@@ -48,7 +39,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			Assert.Equal("1", api["[node],ImportType"]);
 			Assert.Contains("MODEL=\"64\"", property.TagFiles[0x40]);
 
-			MachineLANControl again = OpenPage(property);
+			MachineLANControl again = NodePageTests.Open(property);
 			Assert.True(((RadioButton)again.ControlGet("rbTag")).Checked);
 			Assert.Equal("TagFile1", again.ControlGet("cbTPYFile").Text);
 		}
@@ -69,7 +60,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			Assert.Equal(0u, page.DoDataExchange(true));
 			Assert.Equal("00852", api["[node],ADSPort"]);
 
-			MachineLANControl again = OpenPage(property);
+			MachineLANControl again = NodePageTests.Open(property);
 			Assert.Equal("TwinCAT 3", again.ControlGet("cmbTwinCATType").Text);
 			Assert.Equal(852m, ((NumericUpDown)again.ControlGet("nmPortTwinCAT3")).Value);
 			Assert.Contains("ADS port: 852 (TwinCAT 3)", (string)property.GetPropertySummary(1, "[node,summary]"));
@@ -83,7 +74,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			Assert.Equal(0u, SymbolTableTests.PageWithSampleTable(property, "MAIN.iCounter").DoDataExchange(true));
 			api["[node],model"] = "0";
 			api["[node],ImportType"] = null;
-			MachineLANControl page = OpenPage(property);
+			MachineLANControl page = NodePageTests.Open(property);
 			ComboBox files = (ComboBox)page.ControlGet("cbTPYFile");
 			((ComboBox)page.ControlGet("cbPlcSeries")).SelectedIndex = 1;
 			((RadioButton)page.ControlGet("rbSymbol")).Checked = true;
@@ -105,7 +96,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			MachineLANControl page = PageWithNewTagFile(property);
 			Assert.Equal(0u, page.DoDataExchange(true));
 
-			MachineLANControl again = OpenPage(property);
+			MachineLANControl again = NodePageTests.Open(property);
 			using (new Dialogs { { "Tag Data", f => { Ui.Get<TextBox>(f, "_TagDataName").Text = "Line1"; return Ui.Click(f, "Cancel"); } } })
 			{
 				((Button)again.ControlGet("btTPYFileEdit")).PerformClick();
