@@ -129,8 +129,8 @@ namespace BradeVel.Drivers.BEC_ADS
         {
             IDriverAPIs api = DriverAPIs(DriverID);
             
-            // Model 0 is skipped so its slot is never released or deleted.
-            if (Model > 0) //EXTマネージャの0型式(0x800)削除エラーを回避するために追加
+            // Model 0 is skipped so its slot is never released or deleted; tag files above 0x20 are the editor's.
+            if (Model > 0 && Model <= 0x20) //EXTマネージャの0型式(0x800)削除エラーを回避するために追加
             {
                 EXTFile extFileMgr = new EXTFile();
                 // Loads 32 models, matching the 1 to 32 range NodeAdded accepts.

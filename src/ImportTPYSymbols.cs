@@ -1275,8 +1275,8 @@ namespace BradeVel.Drivers.BEC_ADS
 		#region AddPreDefinedDataTypes
 		private void AddPreDefinedDataTypes()
 		{
-			// Relies on the BEC_ADS_DATATYPES values from BOOL to LREAL being contiguous.
-			for(int i=(int)BEC_ADS_DATATYPES.DT_BOOL; i<=(int)BEC_ADS_DATATYPES.DT_LREAL;i++)
+			// Relies on the BEC_ADS_DATATYPES values from BOOL to TIME being contiguous.
+			for(int i=(int)BEC_ADS_DATATYPES.DT_BOOL; i<=(int)BEC_ADS_DATATYPES.DT_TIME;i++)
 			{
 				CDataType cDataType = new CDataType();
 				cDataType.Name			 = BEC_ADSDef.DATA_TYPE_NAMES[i];

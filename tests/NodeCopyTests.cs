@@ -23,6 +23,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			Assert.Equal("2,Sample", api["extfile@model1"]);
 			Assert.Equal(2u, SymbolTableTests.LoadTable(api, 1).RefCount);
 			property.NodeDeleted(1, 0);
+			Assert.Equal(0u, property.NodeDeleted(1, 0x40));
 			using (Dialogs dialogs = new Dialogs { { "Delete Symbol Table", "OK" } })
 			{
 				property.NodeDeleted(1, 1);

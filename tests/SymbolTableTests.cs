@@ -93,6 +93,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			CDataType arr = TypeOf(table, "MAIN.arr");
 			Assert.Equal("ST_Inner", table.DataTypeNameFromIndex((int)arr.ArrayInfo.BaseType));
 			Assert.Equal(1, arr.ArrayInfo.Dim0Info.LowerBound);
+			Assert.Equal("TIME", TypeOf(table, "MAIN.tCycle").Name);
 		}
 
 		[Fact]
