@@ -96,14 +96,13 @@ namespace BradeVel.Drivers.BEC_ADS
 					( _UsingTagInfo != null ) ? _UsingTagInfo.Clone() : null );
 				if ( dlg.ShowDialog( FindForm() ) == DialogResult.OK )
 				{
-					// The old name goes before the new one is added, so a file renamed in the
-					// dialog does not stay listed under its previous name.
-					_SelectedTagDataList.Items.Remove( oldTagFile.Name );
-				
 					if ( ! _DrvTagData.SetTagFile( newTagFile ) )
 					{
 						return;
 					}
+					// The old name goes once the file is stored and before the new one is added,
+					// so a file renamed in the dialog does not stay listed under its previous name.
+					_SelectedTagDataList.Items.Remove( oldTagFile.Name );
 					// Address info is copied back only when both the dialog and this control hold
 					// using-tag info.
 					if ( ( dlg.UsingTagInfomation != null ) && ( _UsingTagInfo != null ) )

@@ -271,6 +271,7 @@ namespace BradeVel.Drivers.BEC_ADS
                 // writes it the same way, so both sides must keep this meaning.
                 ushort members = BitConverter.ToUInt16(dataBytes, curPos);
                 curPos += Marshal.SizeOf(members);
+                ElementCount = members;
 
                 // Clearing first keeps members from an earlier Load out of a reused instance.
                 _almembers.Clear();

@@ -316,9 +316,11 @@ namespace BradeVel.Drivers.BEC_ADS
 			uint symbolCount = System.BitConverter.ToUInt32(bytes, curPos);
 			curPos += Marshal.SizeOf(symbolCount);
 
-			// The type list is cleared but the name map is not. AddDataType overwrites the entries
-			// for names loaded again.
+			// The type list, its name map and the symbols are cleared, so nothing of an earlier
+			// load stays.
 			m_DataTypeList.Clear();
+			m_DataTypeNameToIndex.Clear();
+			m_SymbolList.Clear();
 			for(int j=0;j<(int)dataTypCount;j++)
 			{
 				CDataType cDataType = new CDataType();
@@ -885,8 +887,8 @@ namespace BradeVel.Drivers.BEC_ADS
         }
 
         /// <summary>
-        /// A double underscore anywhere is rejected. Unlike symbol names, Unicode letters and
-        /// digits are accepted.
+        /// A double underscore anywhere is rejected. As in symbol names, only ASCII letters and
+        /// digits are accepted, because WriteString keeps only the low byte of each character.
         /// </summary>
         public bool IsValidDataTypeName(string strDTName)
         {
@@ -913,12 +915,12 @@ namespace BradeVel.Drivers.BEC_ADS
 
         private bool IsValidDataTypeNameChar(char c)
         {
-            return IsValidFirstDataTypeNameChar(c) || (c == ':') || char.IsLetterOrDigit(c);
+            return IsValidFirstDataTypeNameChar(c) || (c == ':') || IsAsciiDigit(c);
         }
 
         private bool IsValidFirstDataTypeNameChar(char c)
         {
-            return (c == '_') || char.IsLetter(c);
+            return (c == '_') || ((c >= 'A') && (c <= 'Z')) || ((c >= 'a') && (c <= 'z'));
         }
 
         /// <summary>
@@ -1137,6 +1139,7 @@ namespace BradeVel.Drivers.BEC_ADS
 			// sub-items.
 			ushort size = (ushort)System.BitConverter.ToUInt16(symDataBytes, curPos);
 			curPos += Marshal.SizeOf(size);
+			m_ElementCnt = size;
 
 			// read remaining data depending on ElementType
             SubItems.Clear();

@@ -2347,8 +2347,9 @@ namespace BradeVel.Drivers.BEC_ADS
 					}
 				}
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				MessageBox.Show(e.Message, m_RM.GetString("ERR_MSG_SYM_FILE_TITLE"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 		}
 
@@ -2365,7 +2366,7 @@ namespace BradeVel.Drivers.BEC_ADS
 
 		private void lnkOption_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
 		{
-			DataTypeSelection dlg = new DataTypeSelection();
+			using DataTypeSelection dlg = new DataTypeSelection();
 			dlg.SetDataTypesShowList(m_DataTypesFilterList);
 			dlg.UpdateDataTypeShowGrid();
 			if(DialogResult.OK == dlg.ShowDialog())

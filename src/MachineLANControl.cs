@@ -262,6 +262,7 @@ namespace BradeVel.Drivers.BEC_ADS
             resources.GetString("cbADSPort.Items4")});
             resources.ApplyResources(this.cbADSPort, "cbADSPort");
             this.cbADSPort.Name = "cbADSPort";
+            this.cbADSPort.SelectionChangeCommitted += new System.EventHandler(this.cbADSPort_SelectionChangeCommitted);
             // 
             // AMS_NETID_Control
             // 
@@ -648,11 +649,12 @@ namespace BradeVel.Drivers.BEC_ADS
 			}
 			cbTPYFile.Enabled = cbTPYFile.Items.Count == 0 ? false : true;
 
-			// A selected model n maps to list index n-1. This holds only while the model numbers
-			// have no gaps. Otherwise the previous selection is kept if it is still within range.
+			// A selected model is found in the list by its name, so gaps in the model numbers do
+			// not matter. Otherwise the previous selection is kept if it is still within range.
 			if(m_CurModel > 0)
 			{
-				cur = m_CurModel - 1;
+				m_EXTFile.GetEXTModelInfo(m_CurModel, out tblName, out tblNumber);
+				cur = (tblName == null) ? -1 : cbTPYFile.Items.IndexOf(tblName);
 			}
 
 			if (cur < cbTPYFile.Items.Count)
@@ -667,7 +669,7 @@ namespace BradeVel.Drivers.BEC_ADS
 		/// <param name="bImport"></param>
 		private void EditTagData(bool bImport)
 		{
-			TPYEntryList listCtrl = new TPYEntryList();
+			using TPYEntryList listCtrl = new TPYEntryList();
 			string tblName;
 			int model = 0;
 
@@ -705,7 +707,7 @@ namespace BradeVel.Drivers.BEC_ADS
 			DriverStorage store = new DriverStorage();
 			store.InitNew(this.m_EXTFile);
 
-			TPYEntryList listCtrl = new TPYEntryList();
+			using TPYEntryList listCtrl = new TPYEntryList();
 
 			INIT_RET_VALUE result = listCtrl.Initialize(m_EXTFile, store.Model, store.Name, 
 				bImport, true ) ;
@@ -1061,6 +1063,11 @@ namespace BradeVel.Drivers.BEC_ADS
 			PLC_SeriesChanged();
 		}
 
+		private void cbADSPort_SelectionChangeCommitted(object sender, EventArgs e)
+		{
+			ADSPortChanged();
+		}
+
 		protected ushort CorrectValidPortNoForGUI(out bool portValid)
 		{
 			string adsPortStr	= (string)m_api[string.Format("[node],{0}", "ADSPort")];
@@ -1068,12 +1075,12 @@ namespace BradeVel.Drivers.BEC_ADS
 			try
 			{
 				// A missing, non-numeric or out-of-range value (over 65535) makes the parse throw,
-				// and the port then defaults to 800. A stored "00801" parses to 801.
+				// and the port is then invalid and falls back below. A stored "00801" parses to 801.
 				adsPortNo = ushort.Parse(adsPortStr);
 			}
 			catch
 			{
-				adsPortNo = 800;
+				adsPortNo = 0;
 			}
 			ushort tmpPortNo = adsPortNo;
 

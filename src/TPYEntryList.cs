@@ -570,7 +570,7 @@ namespace BradeVel.Drivers.BEC_ADS
 			tableStyle.MappingName = DATATABLE_NAME;
 			tableStyle.RowHeadersVisible=true;
 			tableStyle.RowHeaderWidth=20;
-			tableStyle.ColumnHeadersVisible=false;
+			tableStyle.ColumnHeadersVisible=true;
 			// Overrides the width of 20 set above, so the final width is 10.
 			tableStyle.RowHeaderWidth=10;
 
@@ -756,7 +756,7 @@ namespace BradeVel.Drivers.BEC_ADS
 			// when the storage started out empty.
 			bool bClearEXT = (m_DriverStorage.SymbolCount == 0);
 
-			ImportTPYSymbols ImportTPY = new ImportTPYSymbols();
+			using ImportTPYSymbols ImportTPY = new ImportTPYSymbols();
 
             ImportTPY.Initialize(m_DriverStorage);
 

@@ -350,11 +350,11 @@ namespace BradeVel.Drivers.BEC_ADS
         }
 
         /// <summary>
-        /// With ignoreCase false this orders the same way as CompareClass.
+        /// Unlike CompareClass, this ignores case.
         /// </summary>
         public int Compare(object x, object y)
         {
-            return (string.Compare(x.ToString(), y.ToString(), false));
+            return (string.Compare(x.ToString(), y.ToString(), true));
         }
     }
 

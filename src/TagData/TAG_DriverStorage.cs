@@ -190,7 +190,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                             }
                             else
                             {
-                                _importLog.AddLog(ImportLog.DataKind.Datatype, LogList.LogKind.Info, datatype.Name + "." + (string)item.Value, BEC_ADS_TAG_Def.GetResourceMgr().GetString(IMPORT_INFO_ENUM_IGNORED));
+                                _importLog.AddLog(ImportLog.DataKind.Datatype, LogList.LogKind.Info, datatype.Name + "." + (string)item.Key, BEC_ADS_TAG_Def.GetResourceMgr().GetString(IMPORT_INFO_ENUM_IGNORED));
                             }
                         }
                     }

@@ -190,7 +190,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
         case BEC_ADS_DATATYPES.DT_UDINT://符号無倍長整数形
           return TypeID.UINT32;
         case BEC_ADS_DATATYPES.DT_ULNT://符号無倍長整数形（64bit）
-          return TypeID.UINT32;
+          return TypeID.UINT64;
 
         case BEC_ADS_DATATYPES.DT_REAL://（IEEE754に準拠した）32bit実数
           return TypeID.FLOAT;

@@ -213,7 +213,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                                 else if ((ParentDataType.Name == subType.Name)
                                          || (m_SubTypeTreeList.Contains(subType.Name)))
                                 {
-                                    _importLog.AddLog(ImportLog.DataKind.DataKind_DataType, LogList.LogKind.Error, ParentDataType.Name, string.Format(BEC_ADS_TAG_Def.GetString("IMPORT_ERR_RECURSED_DEFINITION"), ParentDataType.ArrayInfo.BaseTypeName));
+                                    _importLog.AddLog(ImportLog.DataKind.DataKind_DataType, LogList.LogKind.Error, ParentDataType.Name, string.Format(BEC_ADS_TAG_Def.GetString("IMPORT_ERR_RECURSED_DEFINITION"), subitem.m_DataTypeName));
                                     _importLog[ImportLog.DataKind.DataKind_DataType].ErrorCount += 1;
                                     // 正しいものが含まれるかもしれないので他はそのまま，チェックだけやめる
                                     return;
@@ -1022,9 +1022,9 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
             }
             catch (System.Exception ex)
             {
-                _importLog.AddLog(ImportLog.DataKind.DataKind_DataType, LogList.LogKind.Error,
+                _importLog.AddLog(ImportLog.DataKind.DataKind_Symbol, LogList.LogKind.Error,
                                               Name != null ? Name.InnerText : string.Empty, ex.Message);
-                _importLog[ImportLog.DataKind.DataKind_DataType].ErrorCount++;
+                _importLog[ImportLog.DataKind.DataKind_Symbol].ErrorCount++;
                 return false;
             }
 

@@ -148,10 +148,11 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls
                                 //スコープ名であるか
                                 if ( EditDeltState == false )
                                 {
+                                    // With no scopes registered the inner loop never runs, so a
+                                    // top-level item counts as a tag.
+                                    EditDeltState = true;
                                     foreach ( BaseNameTagData Scope in ( ArrayList )_TagFile.ScopeInfos )
                                     {
-                                        // When no scopes are registered this inner loop never
-                                        // runs, so a top-level item leaves the state false.
                                         if ( item.Text.CompareTo(Scope.Name) == 0 && item.SubItems.Length == 1)
                                         {
                                             EditDeltState = false;
@@ -271,6 +272,10 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls
             // GetScopeIndex has to fit in that type.
             ushort ScopeNo = (ushort)_TagFile.GetScopeIndex(ScopeName);
             TagInfo OldTagInfo = _TagFile.GetTagInfo(ScopeNo, SelectedItem.SubItems[0].ToString());
+            if (OldTagInfo == null)
+            {
+                return false;
+            }
 
             EditTagForm EditFormObj = NewEditTagForm();
             try

@@ -116,6 +116,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
 
             // The field is reassigned before Add, so later base-class code that reads
             // TreeListViewObj works on the replacement and not on the removed control.
+            TreeListViewObj.Dispose();
             TreeListViewObj = newTreeListViewObj;
             Controls.Add(TreeListViewObj);
         }
@@ -134,7 +135,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
             if (CheckDispScopeControl())
             {
                 SetScopeItem();
-                ExpandCmbBoxDropDownWidth(cmbShowFilter);
+                ExpandCmbBoxDropDownWidth(cmbScope);
             }
             else
             {

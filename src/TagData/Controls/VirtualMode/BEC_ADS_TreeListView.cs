@@ -126,22 +126,21 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
                                 }
 
                                 // A non-matching item with children is still dropped unless a
-                                // child is bound; bb is already false, so this check never brings
-                                // the item back.
+                                // child is bound; a bound child brings the item back.
                                 if (!bb && item.NodeCount > 0)
                                 {
                                     bool bindSub = false;
                                     foreach (TreeListViewItem subItem in item.Nodes)
                                     {
-                                        if (subItem.SubItems[1] != null)
+                                        if (subItem.SubItems.Length > 1 && subItem.SubItems[1] != null)
                                         {
                                             bindSub = true;
                                             break;
                                         }
                                     }
-                                    if (!bindSub)
+                                    if (bindSub)
                                     {
-                                        bb = false;
+                                        bb = true;
                                     }
                                 }
                             }
