@@ -674,7 +674,7 @@ namespace BradeVel.Drivers.BEC_ADS
             {
                 string fileName;
                 int nowModel;
-                int backup_cbTPYFile = cbTPYFile.SelectedIndex;
+                object backup_cbTPYFile = cbTPYFile.SelectedItem;
 
                 cbTPYFile.Items.Clear();
 
@@ -689,11 +689,11 @@ namespace BradeVel.Drivers.BEC_ADS
                     }
                 }
                 cbTPYFile.Enabled = !(cbTPYFile.Items.Count == 0);
-                // The previous selection is restored only while that index still exists in the
-                // rebuilt list.
-                if (backup_cbTPYFile < cbTPYFile.Items.Count)
+                // The previous selection is restored by its name, so a table deleted before it
+                // does not move the selection to the next one.
+                if (backup_cbTPYFile != null)
                 {
-                    cbTPYFile.SelectedIndex = backup_cbTPYFile;
+                    cbTPYFile.SelectedItem = backup_cbTPYFile;
                 }
                 // With nothing chosen yet, the node's own table is chosen, as in the base list.
                 if (cbTPYFile.SelectedIndex == -1 && m_CurModel > 0)

@@ -47,6 +47,13 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			byte[] data;
 			Assert.True(a.NeedExtraSoftPLCInfo(1, 1));
 			Assert.Equal(0u, a.ObtainExtraSoftPLCInfo(1, 1, new[] { "[PLC1]MAIN.stValue.rValue", "[PLC1]MAIN.arr[2].x", "[PLC1]MAIN.stValue" }, out data));
+			DriverAPIs.DataTypeForCopy copied = new DriverAPIs.DataTypeForCopy();
+			for (int i = 0, at = 8; i < BitConverter.ToInt32(data, 0) && copied.Name != "ST_Value"; i++)
+			{
+				copied = new DriverAPIs.DataTypeForCopy();
+				copied.Load(ref at, data);
+			}
+			Assert.Equal(6, copied.ElementCount);
 
 			DriverProperty b = ProjectWithSampleTable("MAIN.sName");
 			IDriverAPIs api = b.DriverAPIs(1);
@@ -56,6 +63,7 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			CDataType st = table.GetDataType((int)table.GetSymbolVariable(table.GetSymbolIndex("MAIN.stValue")).DataType);
 			Assert.Equal("ST_Value", st.Name);
 			Assert.Equal(6, st.SubItems.Count);
+			Assert.Equal(6, st.ElementCount);
 			Assert.Equal("BOOL", table.DataTypeNameFromIndex((int)((CSubItem)st.SubItems[0]).DataType));
 			CDataType inner = table.GetDataType((int)((CSubItem)st.SubItems[2]).DataType);
 			Assert.Equal("ST_Inner", inner.Name);

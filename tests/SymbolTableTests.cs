@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Data;
 using System.IO;
 using System.Windows.Forms;
@@ -144,6 +145,27 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			string name;
 			Assert.True(ext.GetNextModelInfo(out model, out name));
 			Assert.Equal(1, model);
+		}
+
+		[Fact]
+		public void SaveDeletesTheUnusedTablesAndKeepsTheChosenOneAfterTheGap()
+		{
+			DriverProperty property = new DriverProperty();
+			IDriverAPIs api = property.DriverAPIs(1);
+			MachineLANControl page = PageWithSampleTable(property, "MAIN.iCounter");
+			for (int i = 0; i < 2; i++)
+				using (Import(SampleTpy, "MAIN.iCounter"))
+					((Button)page.ControlGet("btTPYFileNew")).PerformClick();
+			ComboBox files = (ComboBox)page.ControlGet("cbTPYFile");
+			files.SelectedIndex = 1;
+			string chosen = files.Text;
+			using (Dialogs dialogs = new Dialogs { { "Delete Symbol Table", "Yes" } })
+			{
+				Assert.Equal(0u, page.DoDataExchange(true));
+				Assert.Equal(2, dialogs.Seen.Count);
+			}
+			Assert.Equal(chosen, api["[node],IOIFile"]);
+			Assert.Equal(new object[] { chosen }, new ArrayList(files.Items).ToArray());
 		}
 
 		[Fact]

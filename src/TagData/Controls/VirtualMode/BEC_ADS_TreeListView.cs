@@ -126,7 +126,8 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
                                 }
 
                                 // A non-matching item with children is still dropped unless a
-                                // child is bound; a bound child brings the item back.
+                                // child is bound; bb is already false, so this check never brings
+                                // the item back.
                                 if (!bb && item.NodeCount > 0)
                                 {
                                     bool bindSub = false;
@@ -138,9 +139,9 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
                                             break;
                                         }
                                     }
-                                    if (bindSub)
+                                    if (!bindSub)
                                     {
-                                        bb = true;
+                                        bb = false;
                                     }
                                 }
                             }
