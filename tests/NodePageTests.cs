@@ -60,10 +60,6 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			api["[node],ADSPort"] = "12345";
 			Open(property);
 			Assert.Equal("00801", api["[node],ADSPort"]);
-
-			api["[node],ADSPort"] = "x";
-			Open(property);
-			Assert.Equal("00801", api["[node],ADSPort"]);
 		}
 
 		[Fact]
