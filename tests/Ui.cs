@@ -95,15 +95,23 @@ namespace BradeVel.Drivers.BEC_ADS.Tests
 			return false;
 		}
 
-		/// <summary>Types a path into a file dialog and presses its Open or Save button.</summary>
+		/// <summary>
+		/// Types a path into a file dialog and presses its Open or Save button: first the folder,
+		/// as Mono's dialog takes no full path while it shows a virtual folder such as the desktop
+		/// (where it opens when the folder it last used is gone), then the file.
+		/// </summary>
 		public static bool ChooseFile(Form dialog, string path)
 		{
 			foreach (Control control in dialog.Controls)
 			{
 				if (control is ComboBox && ((ComboBox)control).DropDownStyle != ComboBoxStyle.DropDownList)
 				{
-					control.Text = path;
-					return Click(dialog, "Open") || Click(dialog, "Save");
+					foreach (string text in new[] { System.IO.Path.GetDirectoryName(path), path })
+					{
+						control.Text = text;
+						if (!Click(dialog, "Open") && !Click(dialog, "Save")) return false;
+					}
+					return true;
 				}
 			}
 			return false;
