@@ -158,10 +158,6 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls
                                             EditDeltState = false;
                                             break;
                                         }
-                                        else
-                                        {
-                                            EditDeltState = true;
-                                        }
                                     }
                                 }
                             }
