@@ -1012,25 +1012,24 @@ public class DeviceControl : DriverControl
 	/// </summary>
 	private void BtnBack_Click(object sender, EventArgs e)
 	{
-		TextBox dialogControl = null;
-		dialogControl = (TextBox)ControlGet("EditAddress");
-		int num = dialogControl.SelectionStart;
-		int num2 = dialogControl.SelectionLength;
-		string value = dialogControl.Text.ToString();
-		if (num2 == 0 && num == 0)
+		TextBox dialogControl = (TextBox)ControlGet("EditAddress");
+		int selStart = dialogControl.SelectionStart;
+		int selLength = dialogControl.SelectionLength;
+		string text = dialogControl.Text;
+		if (selLength == 0 && selStart == 0)
 		{
 			dialogControl.Select(0, 0);
 			dialogControl.Focus();
 			return;
 		}
-		if (num2 <= 0)
+		if (selLength <= 0)
 		{
-			num2 = 1;
-			num--;
+			selLength = 1;
+			selStart--;
 		}
-		value = value.Remove(num, num2);
-		dialogControl.Text = value;
-		dialogControl.Select(num, 0);
+		text = text.Remove(selStart, selLength);
+		dialogControl.Text = text;
+		dialogControl.Select(selStart, 0);
 		dialogControl.Focus();
 	}
 
@@ -1046,18 +1045,17 @@ public class DeviceControl : DriverControl
 	/// </summary>
 	private void AddAddressString(string strAdd)
 	{
-		TextBox dialogControl = null;
-		dialogControl = (TextBox)ControlGet("EditAddress");
-		int num = dialogControl.SelectionStart;
-		int num2 = dialogControl.SelectionLength;
-		string text = dialogControl.Text.ToString();
-		if (num2 > 0)
+		TextBox dialogControl = (TextBox)ControlGet("EditAddress");
+		int selStart = dialogControl.SelectionStart;
+		int selLength = dialogControl.SelectionLength;
+		string text = dialogControl.Text;
+		if (selLength > 0)
 		{
-			text = text.Remove(num, num2);
+			text = text.Remove(selStart, selLength);
 		}
-		text = text.Insert(num, strAdd);
+		text = text.Insert(selStart, strAdd);
 		dialogControl.Text = text;
-		dialogControl.Select(num + strAdd.Length, 0);
+		dialogControl.Select(selStart + strAdd.Length, 0);
 		dialogControl.Focus();
 	}
 
@@ -1072,18 +1070,18 @@ public class DeviceControl : DriverControl
 		set
 		{
 			base.Group = value;
-			string text = (string)base.m_api["dev,address"];
+			string strAddress = (string)base.m_api["dev,address"];
 			if (eModel == BEC_ADS_PLC_MODEL.MODEL_BEC_ADS_BUSTERMINAL)
 			{
 				ShowStandardDialogControls(Show: true);
 				ShowSymbolNameDialogControls(Show: false);
-				ControlInitialize(text);
+				ControlInitialize(strAddress);
 			}
 			else
 			{
 				ShowStandardDialogControls(Show: false);
 				ShowSymbolNameDialogControls(Show: true);
-				ControlInitializeSymbolNames(text);
+				ControlInitializeSymbolNames(strAddress);
 			}
 		}
 	}
@@ -1097,8 +1095,7 @@ public class DeviceControl : DriverControl
 		{
 			try
 			{
-				object obj = base.m_api["dev,model"];
-				return Convert.ToUInt16(obj);
+				return Convert.ToUInt16(base.m_api["dev,model"]);
 			}
 			catch
 			{
@@ -1224,16 +1221,16 @@ public class DeviceControl : DriverControl
 		}
 		if (bSave)
 		{
-			bool dataType = false;
+			bool isBit = false;
 			if (Group == "guibitdevice")
 			{
-				dataType = true;
+				isBit = true;
 			}
 			// The area prefix from the combo and the typed number are joined. Example: "%MW" +
 			// "100" gives "%MW100".
 			string deviceString = this.ComboDeviceType.Text + this.EditAddress.Text;
-			byte[] deivceItem = null;
-			if (base.m_api.StringToDeviceItem(Model, deviceString, ref deivceItem, dataType) == 0 && base.m_api.DeviceItemToString(Model, deivceItem, ref deviceString, dataType) == 0)
+			byte[] deviceItem = null;
+			if (base.m_api.StringToDeviceItem(Model, deviceString, ref deviceItem, isBit) == 0 && base.m_api.DeviceItemToString(Model, deviceItem, ref deviceString, isBit) == 0)
 			{
 				base.m_api["dev,address"] = deviceString;
 				return 0u;
@@ -1241,26 +1238,26 @@ public class DeviceControl : DriverControl
 			return uint.MaxValue;
 		}
 		string devString = (string)base.m_api["dev,address"];
-		bool type = false;
+		bool isBitDevice = false;
 		if (Group == "guibitdevice")
 		{
-			type = true;
+			isBitDevice = true;
 		}
-		byte[] deviceItem2 = null;
-		if (base.m_api.StringToDeviceItem(Model, devString, ref deviceItem2, type) == 0)
+		byte[] devItem = null;
+		if (base.m_api.StringToDeviceItem(Model, devString, ref devItem, isBitDevice) == 0)
 		{
-			base.m_api.DeviceItemToString(Model, deviceItem2, ref devString, type);
+			base.m_api.DeviceItemToString(Model, devItem, ref devString, isBitDevice);
 			// Bytes 2 and 3 of the device item hold the area number, low byte first. Example:
 			// bytes 0x03,0x00 give 3, which maps to the third prefix.
-			ushort num = deviceItem2[2];
-			num |= (ushort)(deviceItem2[3] << 8);
-			string text = (string)this.m_Tbl[(int)num];
-			if (text != null && text != string.Empty)
+			ushort areaNumber = devItem[2];
+			areaNumber |= (ushort)(devItem[3] << 8);
+			string prefix = (string)this.m_Tbl[(int)areaNumber];
+			if (prefix != null && prefix != string.Empty)
 			{
-				this.ComboDeviceType.Text = text;
+				this.ComboDeviceType.Text = prefix;
 				// The prefix is removed from the formatted string to leave only the number part
 				// for the edit box.
-				this.EditAddress.Text = devString.Substring(text.Length);
+				this.EditAddress.Text = devString.Substring(prefix.Length);
 				return 0u;
 			}
 		}
@@ -1279,8 +1276,8 @@ public class DeviceControl : DriverControl
 		{
 			defaultKind = 2;
 		}
-		base.m_api.GetDefaultAddress(Model, defaultKind, ref deviceItem2);
-		base.m_api.DeviceItemToString(Model, deviceItem2, ref devString, type);
+		base.m_api.GetDefaultAddress(Model, defaultKind, ref devItem);
+		base.m_api.DeviceItemToString(Model, devItem, ref devString, isBitDevice);
 		base.m_api["dev,address"] = devString;
 		// This recursion ends after one pass only if the default address parses and its area is in
 		// m_Tbl. Otherwise it never ends.
@@ -1309,10 +1306,10 @@ public class DeviceControl : DriverControl
 		}
 		if (bSave)
 		{
-			bool dataType = false;
+			bool isBit = false;
 			if (Group == "guibitdevice")
 			{
-				dataType = true;
+				isBit = true;
 			}
 			// The path is taken from the tree selection, not from tbSymbolName. Typed text only
 			// counts once tbSymbolName_TextChanged has matched it to a node; a greyed node is a
@@ -1341,7 +1338,7 @@ public class DeviceControl : DriverControl
 			}
 			// The bit suffix is added only for bit devices whose base type allows a bit pick.
 			// Example: "Name[3,4].7".
-			if (dataType && this.cbSymbolNamesBit.Enabled)
+			if (isBit && this.cbSymbolNamesBit.Enabled)
 			{
 				deviceString = deviceString + '.' + this.cbSymbolNamesBit.Text;
 			}
@@ -1352,10 +1349,10 @@ public class DeviceControl : DriverControl
 				MessageBox.Show(this.m_RM.GetString("MSG_SYM_ADDR_LENGTH"), this.m_RM.GetString("TITLE_SYM_ADDR_ERROR"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return uint.MaxValue;
 			}
-			byte[] deivceItem = null;
+			byte[] deviceItem = null;
 			// Parsing and then formatting back normalises the stored string. The address is stored
 			// only if both steps return 0.
-			if (base.m_api.StringToDeviceItem(Model, deviceString, ref deivceItem, dataType) == 0 && base.m_api.DeviceItemToString(Model, deivceItem, ref deviceString, dataType) == 0)
+			if (base.m_api.StringToDeviceItem(Model, deviceString, ref deviceItem, isBit) == 0 && base.m_api.DeviceItemToString(Model, deviceItem, ref deviceString, isBit) == 0)
 			{
 				base.m_api["dev,address"] = deviceString;
 				return 0u;
@@ -1365,9 +1362,9 @@ public class DeviceControl : DriverControl
 		// On load this only checks that the stored address still parses. It does not fill the tree
 		// or the spinners.
 		string devString = (string)base.m_api["dev,address"];
-		bool type = Group == "guibitdevice";
-		byte[] deviceItem2 = null;
-		if (base.m_api.StringToDeviceItem(Model, devString, ref deviceItem2, type) == 0)
+		bool isBitDevice = Group == "guibitdevice";
+		byte[] devItem = null;
+		if (base.m_api.StringToDeviceItem(Model, devString, ref devItem, isBitDevice) == 0)
 		{
 			return 0u;
 		}
@@ -1381,10 +1378,10 @@ public class DeviceControl : DriverControl
 	public void ControlInitializeSymbolNames(string strAddress)
 	{
 		base.m_api.SetDeviceStringSize(255);
-		EXTFile eXTFile = new EXTFile();
-		eXTFile.LoadEXTFile(base.m_api, 32);
+		EXTFile extFile = new EXTFile();
+		extFile.LoadEXTFile(base.m_api, 32);
 		this.m_DriverStorage = new DriverStorage();
-		if (!this.m_DriverStorage.Load(eXTFile, Model))
+		if (!this.m_DriverStorage.Load(extFile, Model))
 		{
 			return;
 		}
@@ -1429,15 +1426,15 @@ public class DeviceControl : DriverControl
 		switch (BEC_ADSDef.GetElementType(dataType.ElementType))
 		{
 		case ELEMENT_TYPE.DATA_TYPE_PREDEFINED:
-			treeNode.ImageIndex = 0;
+			treeNode.ImageIndex = (int)eIconIndex.eICON_Var;
 			break;
 		case ELEMENT_TYPE.DATA_TYPE_ARRAY:
 		{
-			treeNode.ImageIndex = 1;
-			CDataType dataType2 = this.m_DriverStorage.GetDataType((int)dataType.ArrayInfo.BaseType);
+			treeNode.ImageIndex = (int)eIconIndex.eICON_Array;
+			CDataType baseDataType = this.m_DriverStorage.GetDataType((int)dataType.ArrayInfo.BaseType);
 			// Arrays of basic types are leaves: they are picked whole and indexed with the
 			// spinners. Arrays of other types are greyed and expanded per element instead.
-			if (BEC_ADSDef.GetElementType(dataType2.ElementType) != ELEMENT_TYPE.DATA_TYPE_PREDEFINED)
+			if (BEC_ADSDef.GetElementType(baseDataType.ElementType) != ELEMENT_TYPE.DATA_TYPE_PREDEFINED)
 			{
 				treeNode.ForeColor = clrDisabledItem;
 				treeNode.Nodes.Add("Dummy").Tag = null;
@@ -1445,7 +1442,7 @@ public class DeviceControl : DriverControl
 			break;
 		}
 		case ELEMENT_TYPE.DATA_TYPE_UDEF:
-			treeNode.ImageIndex = 2;
+			treeNode.ImageIndex = (int)eIconIndex.eICON_Struct;
 			treeNode.Nodes.Add("Dummy").Tag = null;
 			break;
 		}
@@ -1487,17 +1484,17 @@ public class DeviceControl : DriverControl
 	/// </summary>
 	private bool CheckTypeAllowedInGPPROEX(CDataType cDataType)
 	{
-		ushort num = cDataType.ElementType;
+		ushort elementType = cDataType.ElementType;
 		switch (BEC_ADSDef.GetElementType(cDataType.ElementType))
 		{
 		case ELEMENT_TYPE.DATA_TYPE_ARRAY:
 		{
-			CDataType dataType = this.m_DriverStorage.GetDataType((int)cDataType.ArrayInfo.BaseType);
-			if (ELEMENT_TYPE.DATA_TYPE_PREDEFINED != BEC_ADSDef.GetElementType(dataType.ElementType))
+			CDataType baseDataType = this.m_DriverStorage.GetDataType((int)cDataType.ArrayInfo.BaseType);
+			if (ELEMENT_TYPE.DATA_TYPE_PREDEFINED != BEC_ADSDef.GetElementType(baseDataType.ElementType))
 			{
 				return false;
 			}
-			num = dataType.ElementType;
+			elementType = baseDataType.ElementType;
 			break;
 		}
 		case ELEMENT_TYPE.DATA_TYPE_UDEF:
@@ -1509,11 +1506,11 @@ public class DeviceControl : DriverControl
 			switch (group)
 			{
 			case "guibitdevice":
-				return BEC_ADSDef.SUPPORTED_TYPES_IN_PROEX[num, 0];
+				return BEC_ADSDef.SUPPORTED_TYPES_IN_PROEX[elementType, 0];
 			case "guiworddevice":
-				return BEC_ADSDef.SUPPORTED_TYPES_IN_PROEX[num, 1];
+				return BEC_ADSDef.SUPPORTED_TYPES_IN_PROEX[elementType, 1];
 			case "guidsystemdevice":
-				return BEC_ADSDef.SUPPORTED_TYPES_IN_PROEX[num, 2];
+				return BEC_ADSDef.SUPPORTED_TYPES_IN_PROEX[elementType, 2];
 			}
 		}
 		return false;
@@ -1525,30 +1522,30 @@ public class DeviceControl : DriverControl
 	/// </summary>
 	public string getFullPath(TreeNode Node)
 	{
-		string text = string.Empty;
+		string fullPath = string.Empty;
 		if (Node != null)
 		{
-			bool flag = true;
-			bool flag2 = true;
+			bool isFirst = true;
+			bool needsDot = true;
 			for (TreeNode treeNode = Node; treeNode != null; treeNode = treeNode.Parent)
 			{
 				// The root-to-leaf walk assumes every node on the path has a CTreeNodeInfo Tag. A
 				// "Dummy" node would fail the cast here.
 				CTreeNodeInfo cTreeNodeInfo = (CTreeNodeInfo)treeNode.Tag;
-				if (flag)
+				if (isFirst)
 				{
-					text = cTreeNodeInfo.strSymbolName;
-					flag = false;
+					fullPath = cTreeNodeInfo.strSymbolName;
+					isFirst = false;
 					continue;
 				}
-				text = ((!flag2) ? (cTreeNodeInfo.strSymbolName + text) : (cTreeNodeInfo.strSymbolName + "." + text));
-				// The flag is set from the current node and then applies to the next, higher node.
+				fullPath = !needsDot ? cTreeNodeInfo.strSymbolName + fullPath : cTreeNodeInfo.strSymbolName + "." + fullPath;
+				// needsDot is set from the current node and then applies to the next, higher node.
 				// Since nodes are visited leaf first, this controls the separator between a parent
 				// and an element node.
-				flag2 = !cTreeNodeInfo.bIsArrayOfUdef;
+				needsDot = !cTreeNodeInfo.bIsArrayOfUdef;
 			}
 		}
-		return text;
+		return fullPath;
 	}
 
 	private void tvSymbolNameList_DoubleClick(object sender, EventArgs e)
@@ -1593,8 +1590,8 @@ public class DeviceControl : DriverControl
 		}
 		else
 		{
-			CTreeNodeInfo obj = (CTreeNodeInfo)selectedNode.Tag;
-			CDataType dataType = this.m_DriverStorage.GetDataType(obj.DataTypeIndex);
+			CTreeNodeInfo selectedInfo = (CTreeNodeInfo)selectedNode.Tag;
+			CDataType dataType = this.m_DriverStorage.GetDataType(selectedInfo.DataTypeIndex);
 			UpdateBitCombo(dataType, 0);
 			UpdateArrayControls(dataType, null, 0);
 			this.tbSymbolName.Text = getFullPath(selectedNode);
@@ -1623,36 +1620,36 @@ public class DeviceControl : DriverControl
 			{
 				for (int i = dataType.ArrayInfo.Dim0Info.LowerBound; i <= dataType.ArrayInfo.Dim0Info.UpperBound; i++)
 				{
-					TreeNode treeNode = new TreeNode("[" + i + "]");
-					CTreeNodeInfo cTreeNodeInfo2 = new CTreeNodeInfo();
-					cTreeNodeInfo2.strSymbolName = treeNode.Text;
-					cTreeNodeInfo2.DataTypeIndex = (int)dataType.ArrayInfo.BaseType;
-					cTreeNodeInfo2.bIsArrayOfUdef = true;
-					treeNode.Tag = cTreeNodeInfo2;
-					treeNode.ImageIndex = 2;
-					treeNode.SelectedImageIndex = treeNode.ImageIndex;
-					treeNode.Nodes.Add("Dummy").Tag = null;
-					treeNode.ForeColor = clrDisabledItem;
-					e.Node.Nodes.Add(treeNode);
+					TreeNode elementNode = new TreeNode("[" + i + "]");
+					CTreeNodeInfo elementInfo = new CTreeNodeInfo();
+					elementInfo.strSymbolName = elementNode.Text;
+					elementInfo.DataTypeIndex = (int)dataType.ArrayInfo.BaseType;
+					elementInfo.bIsArrayOfUdef = true;
+					elementNode.Tag = elementInfo;
+					elementNode.ImageIndex = (int)eIconIndex.eICON_Struct;
+					elementNode.SelectedImageIndex = elementNode.ImageIndex;
+					elementNode.Nodes.Add("Dummy").Tag = null;
+					elementNode.ForeColor = clrDisabledItem;
+					e.Node.Nodes.Add(elementNode);
 				}
 			}
 			else if (dataType.ArrayInfo.Dimension == 2)
 			{
-				for (int j = dataType.ArrayInfo.Dim0Info.LowerBound; j <= dataType.ArrayInfo.Dim0Info.UpperBound; j++)
+				for (int i = dataType.ArrayInfo.Dim0Info.LowerBound; i <= dataType.ArrayInfo.Dim0Info.UpperBound; i++)
 				{
-					for (int k = dataType.ArrayInfo.Dim1Info.LowerBound; k <= dataType.ArrayInfo.Dim1Info.UpperBound; k++)
+					for (int j = dataType.ArrayInfo.Dim1Info.LowerBound; j <= dataType.ArrayInfo.Dim1Info.UpperBound; j++)
 					{
-						TreeNode treeNode2 = new TreeNode("[" + j + "," + k + "]");
-						CTreeNodeInfo cTreeNodeInfo3 = new CTreeNodeInfo();
-						cTreeNodeInfo3.strSymbolName = treeNode2.Text;
-						cTreeNodeInfo3.DataTypeIndex = (int)dataType.ArrayInfo.BaseType;
-						cTreeNodeInfo3.bIsArrayOfUdef = true;
-						treeNode2.Tag = cTreeNodeInfo3;
-						treeNode2.ImageIndex = 2;
-						treeNode2.SelectedImageIndex = treeNode2.ImageIndex;
-						treeNode2.Nodes.Add("Dummy").Tag = null;
-						treeNode2.ForeColor = clrDisabledItem;
-						e.Node.Nodes.Add(treeNode2);
+						TreeNode elementNode = new TreeNode("[" + i + "," + j + "]");
+						CTreeNodeInfo elementInfo = new CTreeNodeInfo();
+						elementInfo.strSymbolName = elementNode.Text;
+						elementInfo.DataTypeIndex = (int)dataType.ArrayInfo.BaseType;
+						elementInfo.bIsArrayOfUdef = true;
+						elementNode.Tag = elementInfo;
+						elementNode.ImageIndex = (int)eIconIndex.eICON_Struct;
+						elementNode.SelectedImageIndex = elementNode.ImageIndex;
+						elementNode.Nodes.Add("Dummy").Tag = null;
+						elementNode.ForeColor = clrDisabledItem;
+						e.Node.Nodes.Add(elementNode);
 					}
 				}
 			}
@@ -1663,23 +1660,23 @@ public class DeviceControl : DriverControl
 				{
 					break;
 				}
-				for (int l = dataType.ArrayInfo.Dim0Info.LowerBound; l <= dataType.ArrayInfo.Dim0Info.UpperBound; l++)
+				for (int i = dataType.ArrayInfo.Dim0Info.LowerBound; i <= dataType.ArrayInfo.Dim0Info.UpperBound; i++)
 				{
-					for (int m = dataType.ArrayInfo.Dim1Info.LowerBound; m <= dataType.ArrayInfo.Dim1Info.UpperBound; m++)
+					for (int j = dataType.ArrayInfo.Dim1Info.LowerBound; j <= dataType.ArrayInfo.Dim1Info.UpperBound; j++)
 					{
-						for (int n = dataType.ArrayInfo.Dim2Info.LowerBound; n <= dataType.ArrayInfo.Dim2Info.UpperBound; n++)
+						for (int k = dataType.ArrayInfo.Dim2Info.LowerBound; k <= dataType.ArrayInfo.Dim2Info.UpperBound; k++)
 						{
-							TreeNode treeNode3 = new TreeNode("[" + l + "," + m + "," + n + "]");
-							CTreeNodeInfo cTreeNodeInfo4 = new CTreeNodeInfo();
-							cTreeNodeInfo4.strSymbolName = treeNode3.Text;
-							cTreeNodeInfo4.DataTypeIndex = (int)dataType.ArrayInfo.BaseType;
-							cTreeNodeInfo4.bIsArrayOfUdef = true;
-							treeNode3.Tag = cTreeNodeInfo4;
-							treeNode3.ImageIndex = 2;
-							treeNode3.SelectedImageIndex = treeNode3.ImageIndex;
-							treeNode3.Nodes.Add("Dummy").Tag = null;
-							treeNode3.ForeColor = clrDisabledItem;
-							e.Node.Nodes.Add(treeNode3);
+							TreeNode elementNode = new TreeNode("[" + i + "," + j + "," + k + "]");
+							CTreeNodeInfo elementInfo = new CTreeNodeInfo();
+							elementInfo.strSymbolName = elementNode.Text;
+							elementInfo.DataTypeIndex = (int)dataType.ArrayInfo.BaseType;
+							elementInfo.bIsArrayOfUdef = true;
+							elementNode.Tag = elementInfo;
+							elementNode.ImageIndex = (int)eIconIndex.eICON_Struct;
+							elementNode.SelectedImageIndex = elementNode.ImageIndex;
+							elementNode.Nodes.Add("Dummy").Tag = null;
+							elementNode.ForeColor = clrDisabledItem;
+							e.Node.Nodes.Add(elementNode);
 						}
 					}
 				}
@@ -1715,17 +1712,17 @@ public class DeviceControl : DriverControl
 		}
 		this.m_bUpdateText = false;
 		this.tvSymbolNameList.SelectedNode = null;
-		ArrayList arrayList = TokenizePath(this.tbSymbolName.Text);
-		TreeNodeCollection treeNodeCollection = this.tvSymbolNameList.Nodes;
-		foreach (string text in arrayList)
+		ArrayList tokens = TokenizePath(this.tbSymbolName.Text);
+		TreeNodeCollection levelNodes = this.tvSymbolNameList.Nodes;
+		foreach (string token in tokens)
 		{
-			foreach (TreeNode treeNode in treeNodeCollection)
+			foreach (TreeNode treeNode in levelNodes)
 			{
 				CTreeNodeInfo cTreeNodeInfo = (CTreeNodeInfo)treeNode.Tag;
-				if (string.Compare(cTreeNodeInfo.strSymbolName, text, ignoreCase: true) == 0)
+				if (string.Compare(cTreeNodeInfo.strSymbolName, token, ignoreCase: true) == 0)
 				{
 					treeNode.Expand();
-					treeNodeCollection = treeNode.Nodes;
+					levelNodes = treeNode.Nodes;
 					this.tvSymbolNameList.SelectedNode = treeNode;
 					break;
 				}
@@ -1740,16 +1737,16 @@ public class DeviceControl : DriverControl
 			this.cbSymbolNamesBit.Enabled = false;
 			return;
 		}
-		CTreeNodeInfo obj = (CTreeNodeInfo)this.tvSymbolNameList.SelectedNode.Tag;
-		CDataType dataType = this.m_DriverStorage.GetDataType(obj.DataTypeIndex);
-		int num = 0;
+		CTreeNodeInfo selectedInfo = (CTreeNodeInfo)this.tvSymbolNameList.SelectedNode.Tag;
+		CDataType dataType = this.m_DriverStorage.GetDataType(selectedInfo.DataTypeIndex);
+		int bitNum = 0;
 		// For bit devices the last token may be the bit number. If it does not parse as a number,
 		// bit 0 is used.
-		if ("guibitdevice" == Group && arrayList.Count > 0)
+		if ("guibitdevice" == Group && tokens.Count > 0)
 		{
 			try
 			{
-				num = int.Parse(arrayList[arrayList.Count - 1] as string);
+				bitNum = int.Parse(tokens[tokens.Count - 1] as string);
 			}
 			catch
 			{
@@ -1757,16 +1754,16 @@ public class DeviceControl : DriverControl
 		}
 		if (ELEMENT_TYPE.DATA_TYPE_ARRAY == BEC_ADSDef.GetElementType(dataType.ElementType))
 		{
-			int[] array = new int[3];
+			int[] dimValues = new int[3];
 			int dim = 0;
-			array[0] = (array[1] = (array[2] = 0));
+			dimValues[0] = dimValues[1] = dimValues[2] = 0;
 			// The index token is the last one, or for bit devices the one before the bit. If
 			// neither parses, the index and bit controls are left as they were.
-			if (arrayList.Count > 0 && !parseArrayIndexStr(arrayList[arrayList.Count - 1] as string, ref dim, ref array))
+			if (tokens.Count > 0 && !parseArrayIndexStr(tokens[tokens.Count - 1] as string, ref dim, ref dimValues))
 			{
 				try
 				{
-					if ("guibitdevice" == Group && !parseArrayIndexStr(arrayList[arrayList.Count - 2] as string, ref dim, ref array))
+					if ("guibitdevice" == Group && !parseArrayIndexStr(tokens[tokens.Count - 2] as string, ref dim, ref dimValues))
 					{
 						return;
 					}
@@ -1776,13 +1773,13 @@ public class DeviceControl : DriverControl
 					return;
 				}
 			}
-			UpdateArrayControls(dataType, array, num);
+			UpdateArrayControls(dataType, dimValues, bitNum);
 		}
 		else
 		{
 			// Leaves no index spinner of an earlier array enabled.
-			UpdateArrayControls(dataType, null, num);
-			UpdateBitCombo(dataType, num);
+			UpdateArrayControls(dataType, null, bitNum);
+			UpdateBitCombo(dataType, bitNum);
 		}
 	}
 
@@ -1792,51 +1789,51 @@ public class DeviceControl : DriverControl
 	/// </summary>
 	private ArrayList TokenizePath(string strPath)
 	{
-		ArrayList arrayList = new ArrayList();
-		char[] array = new char[2] { '.', '[' };
-		string text;
-		int num = strPath.IndexOfAny(array);
-		if (num != -1)
+		ArrayList tokens = new ArrayList();
+		char[] separators = new char[2] { '.', '[' };
+		string token;
+		int sepIndex = strPath.IndexOfAny(separators);
+		if (sepIndex != -1)
 		{
-			num = strPath.IndexOfAny(array, num + 1);
-			if (num == -1)
+			sepIndex = strPath.IndexOfAny(separators, sepIndex + 1);
+			if (sepIndex == -1)
 			{
-				arrayList.Add(strPath);
-				return arrayList;
+				tokens.Add(strPath);
+				return tokens;
 			}
-			text = strPath.Substring(0, num);
-			strPath = strPath.Remove(0, num);
-			if (text.Length != 0)
+			token = strPath.Substring(0, sepIndex);
+			strPath = strPath.Remove(0, sepIndex);
+			if (token.Length != 0)
 			{
-				arrayList.Add(text);
+				tokens.Add(token);
 			}
-			num = strPath.IndexOfAny(array, 1);
+			sepIndex = strPath.IndexOfAny(separators, 1);
 			// If no separator remains, the leading dot is removed so that the final token has
 			// none.
-			if (num == -1 && strPath[0] == '.')
+			if (sepIndex == -1 && strPath[0] == '.')
 			{
 				strPath = strPath.Remove(0, 1);
 			}
 		}
-		while (num != -1)
+		while (sepIndex != -1)
 		{
-			text = ((strPath[0] != '.') ? strPath.Substring(0, num) : strPath.Substring(1, num - 1));
-			strPath = strPath.Remove(0, num);
-			num = strPath.IndexOfAny(array, 1);
-			if (num == -1 && strPath[0] == '.')
+			token = strPath[0] != '.' ? strPath.Substring(0, sepIndex) : strPath.Substring(1, sepIndex - 1);
+			strPath = strPath.Remove(0, sepIndex);
+			sepIndex = strPath.IndexOfAny(separators, 1);
+			if (sepIndex == -1 && strPath[0] == '.')
 			{
 				strPath = strPath.Remove(0, 1);
 			}
-			if (text.Length != 0)
+			if (token.Length != 0)
 			{
-				arrayList.Add(text);
+				tokens.Add(token);
 			}
 		}
 		if (strPath.Length != 0)
 		{
-			arrayList.Add(strPath);
+			tokens.Add(strPath);
 		}
-		return arrayList;
+		return tokens;
 	}
 
 	/// <summary>
@@ -1855,21 +1852,21 @@ public class DeviceControl : DriverControl
 		dim = 0;
 		try
 		{
-			string text = indexStr.Substring(1, indexStr.Length - 2);
-			char[] anyOf = new char[1] { ',' };
-			int num = text.IndexOfAny(anyOf);
-			while (num != -1)
+			string indexList = indexStr.Substring(1, indexStr.Length - 2);
+			char[] separators = new char[1] { ',' };
+			int commaIndex = indexList.IndexOfAny(separators);
+			while (commaIndex != -1)
 			{
-				string value = ((text[0] != ',') ? text.Substring(0, num) : text.Substring(1, num - 1));
-				text = text.Remove(0, num);
-				num = text.IndexOfAny(anyOf, 1);
-				if (num == -1 && text[0] == ',')
+				string part = indexList[0] != ',' ? indexList.Substring(0, commaIndex) : indexList.Substring(1, commaIndex - 1);
+				indexList = indexList.Remove(0, commaIndex);
+				commaIndex = indexList.IndexOfAny(separators, 1);
+				if (commaIndex == -1 && indexList[0] == ',')
 				{
-					text = text.Remove(0, 1);
+					indexList = indexList.Remove(0, 1);
 				}
-				dimValues[dim++] = int.Parse(value);
+				dimValues[dim++] = int.Parse(part);
 			}
-			dimValues[dim++] = int.Parse(text);
+			dimValues[dim++] = int.Parse(indexList);
 		}
 		catch
 		{
@@ -1881,17 +1878,17 @@ public class DeviceControl : DriverControl
 	private void UpdateBitCombo(CDataType cDataType, int iBitNum)
 	{
 		// Bit picking is allowed only for bit devices on a supported basic type of at most 32
-		// bits. Element types 1 and 22 are excluded by number.
-		if (Group != "guibitdevice" || BEC_ADSDef.GetElementType(cDataType.ElementType) != ELEMENT_TYPE.DATA_TYPE_PREDEFINED || cDataType.BitSize > 32 || cDataType.ElementType == 1 || cDataType.ElementType == 22 || !CheckTypeAllowedInGPPROEX(cDataType))
+		// bits. Element types 1 (DT_BOOL) and 22 (DT_STRING) are excluded.
+		if (Group != "guibitdevice" || BEC_ADSDef.GetElementType(cDataType.ElementType) != ELEMENT_TYPE.DATA_TYPE_PREDEFINED || cDataType.BitSize > 32 || cDataType.ElementType == (ushort)BEC_ADS_DATATYPES.DT_BOOL || cDataType.ElementType == (ushort)BEC_ADS_DATATYPES.DT_STRING || !CheckTypeAllowedInGPPROEX(cDataType))
 		{
 			this.cbSymbolNamesBit.Enabled = false;
 			return;
 		}
 		this.cbSymbolNamesBit.Items.Clear();
 		uint bitSize = cDataType.BitSize;
-		for (uint num = 0u; num < bitSize; num++)
+		for (uint bit = 0u; bit < bitSize; bit++)
 		{
-			this.cbSymbolNamesBit.Items.Add(Convert.ToString(num, 10));
+			this.cbSymbolNamesBit.Items.Add(Convert.ToString(bit, 10));
 		}
 		// A requested bit past the type width is clamped. Example: bit 20 on a 16-bit type selects
 		// 15.
@@ -1917,8 +1914,8 @@ public class DeviceControl : DriverControl
 		{
 			return;
 		}
-		CDataType dataType = this.m_DriverStorage.GetDataType((int)cDataType.ArrayInfo.BaseType);
-		UpdateBitCombo(dataType, bitValue);
+		CDataType baseDataType = this.m_DriverStorage.GetDataType((int)cDataType.ArrayInfo.BaseType);
+		UpdateBitCombo(baseDataType, bitValue);
 		for (int i = 0; i < cDataType.ArrayInfo.Dimension; i++)
 		{
 			switch (i)
