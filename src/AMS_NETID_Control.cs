@@ -528,8 +528,8 @@ namespace BradeVel.Drivers.BEC_ADS {
 				{
 					// Parsing then writing back strips leading zeros, e.g. "007" becomes "7". Text
 					// that does not parse is ignored and the field keeps its old value.
-					int iTemp = int.Parse(value);
-					this[(int)enAMS_NETID_Control.enNetA].Text = iTemp.ToString();
+					int iNetA = int.Parse(value);
+					this[(int)enAMS_NETID_Control.enNetA].Text = iNetA.ToString();
 				}
 				catch(System.Exception ex1)
 				{	System.Diagnostics.Debug.WriteLine(ex1.Message);	}
@@ -547,8 +547,8 @@ namespace BradeVel.Drivers.BEC_ADS {
 			{
 				try
 				{
-					int iTemp = int.Parse(value);
-					this[(int)enAMS_NETID_Control.enNetB].Text = iTemp.ToString();
+					int iNetB = int.Parse(value);
+					this[(int)enAMS_NETID_Control.enNetB].Text = iNetB.ToString();
 				}
 				catch(System.Exception ex1)
 				{	System.Diagnostics.Debug.WriteLine(ex1.Message);	}
@@ -584,24 +584,24 @@ namespace BradeVel.Drivers.BEC_ADS {
 
 		private string GetString(enAMS_NETID_Control enNetID)
 		{
-			uint ulTemp = 0;
+			uint ulFieldValue = 0;
 
 			try
 			{
 				// An empty field reads as 0.
 				if(this[(int)enNetID].Text.Length != 0)
-				{	ulTemp = System.Convert.ToUInt32(this[(int)enNetID].Text, 10);	}
+				{	ulFieldValue = System.Convert.ToUInt32(this[(int)enNetID].Text, 10);	}
 			}
 			catch(System.Exception ex1)
 			{
 				// Text that does not parse reads as 0 rather than failing the whole address.
 				System.Diagnostics.Debug.WriteLine(ex1.Message + "\n OVERRULED");
-				ulTemp = 0;
+				ulFieldValue = 0;
 			}
 
 			// Pads to three digits, e.g. 7 becomes "007". Values above 255 are not clamped here,
 			// e.g. 300 gives "300".
-			return ulTemp.ToString("000");			// Format it with 000-255
+			return ulFieldValue.ToString("000");			// Format it with 000-255
 		}
 
 		// ---------------------------------------------------------------------
@@ -620,7 +620,7 @@ namespace BradeVel.Drivers.BEC_ADS {
 			int i;
 			// The leading "0" lets an empty part between two dots parse as 0, e.g. "1..3" gives 0
 			// for the middle part, and "12" parses from "012" as 12.
-			string strTemp = "0";
+			string strPart = "0";
 
 			// Loop through each char of input string
 			for(i = 0; i < strValue.Length; i++)
@@ -634,13 +634,13 @@ namespace BradeVel.Drivers.BEC_ADS {
 
 					// Take substring seperated by dots and convert to int
 					for(int j=0; ((j + iCharCount) < i); j++)
-					{	strTemp = strTemp + strValue[j+iCharCount];	}
+					{	strPart = strPart + strValue[j+iCharCount];	}
 
 					try
 					{
 						// Parts are stored only in the local array, so the fields stay untouched
 						// until all six have passed.
-						ulValue[iNumCount - 1] = uint.Parse(strTemp);
+						ulValue[iNumCount - 1] = uint.Parse(strPart);
 
 						// If value isnt in allowed range
 						if(ulValue[iNumCount - 1] < 0 || ulValue[iNumCount - 1] > 255)
@@ -653,7 +653,7 @@ namespace BradeVel.Drivers.BEC_ADS {
 						return;
 					}
 
-					strTemp = "0"; // reset for next dot-dot section
+					strPart = "0"; // reset for next dot-dot section
 
 					// Mark start position of next substring
 					iCharCount = i+1; // to bypass '.'
@@ -666,7 +666,7 @@ namespace BradeVel.Drivers.BEC_ADS {
 				if(iNumCount == 5)
 				{
 					// Characters after the fifth dot are collected one by one to form NetB.
-					strTemp = strTemp + strValue[i];
+					strPart = strPart + strValue[i];
 					continue;
 				}
 
@@ -684,9 +684,8 @@ namespace BradeVel.Drivers.BEC_ADS {
 			// Convert the last unit
 			try
 			{
-                uint temp = uint.Parse(strTemp);
-                ulValue[iNumCount] = temp;
-                if ((ulValue[iNumCount] < 0) || (ulValue[iNumCount] > 255))
+                ulValue[iNumCount] = uint.Parse(strPart);
+                if (ulValue[iNumCount] < 0 || ulValue[iNumCount] > 255)
                 {
                     return;
                 }
@@ -761,7 +760,7 @@ namespace BradeVel.Drivers.BEC_ADS {
 					{
 
 						e.Handled = true;
-						if(enNetID != 0)
+						if(enNetID != enAMS_NETID_Control.enIpA)
 						{
 							System.Windows.Forms.TextBox tbPrev = 
 							this[(int)enNetID - 1];
@@ -885,20 +884,20 @@ namespace BradeVel.Drivers.BEC_ADS {
 
 			if(tbIP.Text.Length > 0)
 			{
-				uint uTemp = 0;
+				uint uValue = 0;
 
 				try
-				{	uTemp = uint.Parse(tbIP.Text);	}
+				{	uValue = uint.Parse(tbIP.Text);	}
 				catch(System.Exception ex1)
 				{
 					System.Diagnostics.Debug.WriteLine(
 						ex1.Message + "\n (Failed to parse tbIP.Text) Overruled");
-					uTemp = 0;
+					uValue = 0;
 				}
 
 				// Values above 255 cause a warning, and the field is then set to 255 with its text
 				// selected so the next digit replaces it.
-				if(uTemp > 255)
+				if(uValue > 255)
 				{
 					try
 					{
@@ -956,7 +955,7 @@ namespace BradeVel.Drivers.BEC_ADS {
 		private void Prev(enAMS_NETID_Control enNetID, bool bSelect)
 		{
 			// The first field has no predecessor.
-			if(enNetID != 0)
+			if(enNetID != enAMS_NETID_Control.enIpA)
 			{
 				m_bMoving = true;
 				this[(int)enNetID - 1].Focus();
