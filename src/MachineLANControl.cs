@@ -432,12 +432,12 @@ namespace BradeVel.Drivers.BEC_ADS
 				// model lookups below depend on it.
 				m_EXTFile.LoadEXTFile(m_api , 32);
 
-				string tmpmodel = (string)m_api[string.Format("[node],{0}", "model")];
+				string strModel = (string)m_api[string.Format("[node],{0}", "model")];
 				try
 				{
 					// If parsing fails, a message is shown and m_CurModel and m_InitModel keep
 					// their previous values, which start at -1.
-					m_CurModel = Int32.Parse(tmpmodel);
+					m_CurModel = Int32.Parse(strModel);
 					m_InitModel = m_CurModel;
 				}
 				catch(Exception ex)
@@ -463,7 +463,7 @@ namespace BradeVel.Drivers.BEC_ADS
 		{
 			//IP address settings
 			DDX_Text(bSave, ipControl, string.Format("[node],{0}", "IPAddress"));
-			bool flag = false;
+			bool portValid = false;
 
 			ushort adsPortNumber;
 
@@ -484,11 +484,11 @@ namespace BradeVel.Drivers.BEC_ADS
 				AddSummary(string.Format("[node],{0}", "AMSNetID_1_4"),	this.AMS_NETID_Control.Text);
 
 				// The port is checked and corrected before the cbADSPort exchange below, so the
-				// combo shows the value that was written back. When flag is false, ChangeADSPort
+				// combo shows the value that was written back. When portValid is false, ChangeADSPort
 				// moves the combo to the fallback port.
-				adsPortNumber = CorrectValidPortNoForGUI(out flag);
+				adsPortNumber = CorrectValidPortNoForGUI(out portValid);
 
-				if (false == flag)
+				if (false == portValid)
 				{
 					ChangeADSPort(adsPortNumber);
 				}
@@ -590,11 +590,11 @@ namespace BradeVel.Drivers.BEC_ADS
 			// Model numbers that exist are collected in list order until there are as many as the
 			// combo holds. For example, with models 2 and 5 and two items, the result is
 			// {"2","5"}, so item 0 maps to model 2.
-			for (int count=1; count<=32; count++)
+			for (int modelNo=1; modelNo<=32; modelNo++)
 			{
-				if(m_EXTFile.GetEXTModelInfo(count, out tblName, out tblNumber))
+				if(m_EXTFile.GetEXTModelInfo(modelNo, out tblName, out tblNumber))
 				{
-					strTbl[index++] = count.ToString();
+					strTbl[index++] = modelNo.ToString();
 				}
 				//表示したモデル分を抜ける
 				if(index == countItem)
@@ -634,7 +634,7 @@ namespace BradeVel.Drivers.BEC_ADS
 		{
 			int tblNumber = 0;
 			string tblName;
-			int cur = cbTPYFile.SelectedIndex;
+			int selIndex = cbTPYFile.SelectedIndex;
 
 			cbTPYFile.Items.Clear();
 
@@ -654,12 +654,12 @@ namespace BradeVel.Drivers.BEC_ADS
 			if(m_CurModel > 0)
 			{
 				m_EXTFile.GetEXTModelInfo(m_CurModel, out tblName, out tblNumber);
-				cur = (tblName == null) ? -1 : cbTPYFile.Items.IndexOf(tblName);
+				selIndex = (tblName == null) ? -1 : cbTPYFile.Items.IndexOf(tblName);
 			}
 
-			if (cur < cbTPYFile.Items.Count)
+			if (selIndex < cbTPYFile.Items.Count)
 			{
-				cbTPYFile.SelectedIndex = cur;
+				cbTPYFile.SelectedIndex = selIndex;
 			}
 		}
 
@@ -671,13 +671,13 @@ namespace BradeVel.Drivers.BEC_ADS
 		{
 			using TPYEntryList listCtrl = new TPYEntryList();
 			string tblName;
-			int model = 0;
+			int tblNumber = 0;
 
 			if (m_CurModel < 0)
 			{
 				return;
 			}
-			if( false == m_EXTFile.GetEXTModelInfo(m_CurModel, out tblName, out model))
+			if( false == m_EXTFile.GetEXTModelInfo(m_CurModel, out tblName, out tblNumber))
 			{
 				return;
 			}
@@ -689,12 +689,12 @@ namespace BradeVel.Drivers.BEC_ADS
 				if(result == INIT_RET_VALUE.DLG_INIT_VALID_NO_DLG || listCtrl.ShowDialog() == DialogResult.OK)
 				{
 					//ここに来るのはモデルの場合
-					m_EXTFile.GetEXTModelInfo(m_CurModel, out tblName, out model);
+					m_EXTFile.GetEXTModelInfo(m_CurModel, out tblName, out tblNumber);
 
 					//再読み込み
 					LoadTPYFileList();
 
-					cbTPYFile.SelectedItem = (object)tblName;
+					cbTPYFile.SelectedItem = tblName;
 					SetNetIdPortNoFromTPY(listCtrl.GetTPYNetID(), listCtrl.GetTPYPort());
 				}
 			}
@@ -718,7 +718,7 @@ namespace BradeVel.Drivers.BEC_ADS
 					//再読み込み
 					LoadTPYFileList();
 
-					cbTPYFile.SelectedItem = (object)m_EXTFile.GetModelName(store.Model);
+					cbTPYFile.SelectedItem = m_EXTFile.GetModelName(store.Model);
 					SetNetIdPortNoFromTPY(listCtrl.GetTPYNetID(), listCtrl.GetTPYPort());
 					return;
 				}
@@ -735,12 +735,12 @@ namespace BradeVel.Drivers.BEC_ADS
 			
 			// The selected name is mapped back to its model number in 1..31. No match, including
 			// no selection, gives model 0.
-			for (int count=1; count<32; count++)
+			for (int modelNo=1; modelNo<32; modelNo++)
 			{
-				m_EXTFile.GetEXTModelInfo(count, out tblName, out tblNumber);
+				m_EXTFile.GetEXTModelInfo(modelNo, out tblName, out tblNumber);
 				if((tblName == (string)cbTPYFile.SelectedItem)&&(tblName != null))
 				{
-					curModel = count;
+					curModel = modelNo;
 					break;
 				}
 			}
@@ -1082,14 +1082,13 @@ namespace BradeVel.Drivers.BEC_ADS
 			{
 				adsPortNo = 0;
 			}
-			ushort tmpPortNo = adsPortNo;
 
 			//PORT800 / 801 / 811 / 821 / 831 ならばポート番号は手動で変更した変な値でないと保証される.
-			if ((800 == tmpPortNo) || 
-				(801 == tmpPortNo) ||
-				(811 == tmpPortNo) ||
-				(821 == tmpPortNo) ||
-				(831 == tmpPortNo))
+			if ((800 == adsPortNo) || 
+				(801 == adsPortNo) ||
+				(811 == adsPortNo) ||
+				(821 == adsPortNo) ||
+				(831 == adsPortNo))
 			{
 				portValid	= true;
 			}

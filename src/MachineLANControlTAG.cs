@@ -68,7 +68,7 @@ namespace BradeVel.Drivers.BEC_ADS
 
             _DrvProp = DrvProp;
             _MyPlcCode = MyPlcCode;
-            cmbTwinCATType.SelectedIndex = 0;
+            cmbTwinCATType.SelectedIndex = (int)ADS_PortType.TwinCAT2;
             m_TitleTbl[string.Format("[node],{0}", "ImportType")] = lbImportType.Text;
             RemoveEvents();
         }
@@ -103,8 +103,8 @@ namespace BradeVel.Drivers.BEC_ADS
                 this.AMS_NETID_Control.strIPV5 = (string)m_api[string.Format("[node],{0}", "AMSNetID_5")];
                 this.AMS_NETID_Control.strIPV6 = (string)m_api[string.Format("[node],{0}", "AMSNetID_6")];
                 this.AddSummary(string.Format("[node],{0}", "AMSNetID_1_4"), this.AMS_NETID_Control.Text);
-                bool bError;
-                var portNumber = this.CorrectValidPortNoForGUI(out bError);
+                bool bPortValid;
+                var portNumber = this.CorrectValidPortNoForGUI(out bPortValid);
                 this.ADSPortNumber = portNumber;
                 // The stored port picks the editor: 800 to 831 fills the TwinCAT2 list, 851 to 899
                 // fills the numeric box, and any other value fills neither here.
@@ -127,12 +127,12 @@ namespace BradeVel.Drivers.BEC_ADS
                 m_ModeTwinCAT_changing = false;
             }
 
-            NumericUpDown u = (NumericUpDown)ControlGet("udADSRouterPort");
+            NumericUpDown udRouterPort = (NumericUpDown)ControlGet("udADSRouterPort");
             // On save the router port is written only when it lies in 1024 to 65535; outside that
             // range the stored value is left as it was. Loading always reads it.
-            if ((!bSave) || ((u.Value >= 1024) && (u.Value <= 65535)))
+            if ((!bSave) || ((udRouterPort.Value >= 1024) && (udRouterPort.Value <= 65535)))
             {
-                this.DDX_Text(bSave, u, string.Format("[node],{0}", "port"));
+                this.DDX_Text(bSave, udRouterPort, string.Format("[node],{0}", "port"));
             }
             if (m_IsSummary && !bSave)
             {
@@ -156,15 +156,15 @@ namespace BradeVel.Drivers.BEC_ADS
         /// </summary>
         private void CheckSoftPLC()
         {
-            string tmp1 = (string)m_api[string.Format("[node],{0}", "model")];
-            int md1 = -1;
+            string modelText = (string)m_api[string.Format("[node],{0}", "model")];
+            int model = -1;
             try
             {
-                md1 = Int32.Parse(tmp1);
+                model = Int32.Parse(modelText);
             }
-            catch (Exception argNullExp)
+            catch (Exception ex)
             {
-                MessageBox.Show(argNullExp.Message, m_rmString.GetString("Name"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(ex.Message, m_rmString.GetString("Name"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             // An ImportType of "0" forces the software PLC path whatever the model holds.
             // Otherwise a model of 1 to 32 with an IOIFile entry also selects it and rewrites
@@ -173,7 +173,7 @@ namespace BradeVel.Drivers.BEC_ADS
             {
                 m_UsingSoftPLC = true;
             }
-            else if ((1 <= md1) && (md1 <= 32) && (m_api[string.Format("[node],{0}", "IOIFile")] != null))
+            else if ((1 <= model) && (model <= 32) && (m_api[string.Format("[node],{0}", "IOIFile")] != null))
             {
                 m_api[string.Format("[node],{0}", "ImportType")] = "0";
                 m_UsingSoftPLC = true;
@@ -182,9 +182,9 @@ namespace BradeVel.Drivers.BEC_ADS
             {
                 m_UsingSoftPLC = false;
             }
-            // If the model text did not parse, md1 stays at -1 after the message box and
+            // If the model text did not parse, model stays at -1 after the message box and
             // m_CurModel is set to -1.
-            m_CurModel = md1;
+            m_CurModel = model;
         }
 
         /// <summary>
@@ -231,7 +231,7 @@ namespace BradeVel.Drivers.BEC_ADS
             }
             // Zero means success; 0xFFFFFFFF reports that the mode-specific exchange refused the
             // data.
-            return dataTransmitted ? 0 : (uint)0xFFFFFFFF;
+            return dataTransmitted ? 0 : 0xFFFFFFFF;
         }
         #region Component Designer generated code
         /// <summary>
@@ -413,24 +413,23 @@ namespace BradeVel.Drivers.BEC_ADS
         protected bool DDX_SelectedTag(bool bSave)
         {
             bool checkReturn = false;
-            string tmp;
 
             // TPY かどうかを指定する値
             if (bSave)
             {
                 // 格納
-                int model = cbPlcSeries.SelectedIndex;
+                int modelIndex = cbPlcSeries.SelectedIndex;
                 // Series index 0 uses no tag file, so leftover tag data is dropped and the save
                 // proceeds.
-                if (model == 0)
+                if (modelIndex == (int)MODEL_INDEX.NON_TAG_MODEL_INDEX)
                 {
                     _SelectTagControl.RemoveUnuseTagData();
                     checkReturn = true;
                 }
                 else if (_SelectTagControl.UseTagData == false)
                 {
-                    tmp = TagData.BEC_ADS_TAG_Def.GetString("MSG_ERROR_TAGFILE_EMPTY");
-                    MessageBox.Show(FindForm(), tmp, this.ParentForm.Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    string message = TagData.BEC_ADS_TAG_Def.GetString("MSG_ERROR_TAGFILE_EMPTY");
+                    MessageBox.Show(FindForm(), message, this.ParentForm.Text, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     _SelectTagControl.Focus();
                     checkReturn = false;
                 }
@@ -439,14 +438,14 @@ namespace BradeVel.Drivers.BEC_ADS
                     // TPY使用時
                     ushort currentModel = _SelectTagControl.GetSelectedTagModel();
                     _SelectTagControl.RemoveUnuseTagData();
-                    int retCode = _SelectTagControl.GetChangeStatus();
+                    int changeStatus = _SelectTagControl.GetChangeStatus();
                     // When the user stays on the model loaded at start but changed its tag layout,
                     // the nonzero change status is stored as the model instead of the selected
                     // model.
-                    if ((_InitModel == currentModel) && (retCode != 0))
+                    if ((_InitModel == currentModel) && (changeStatus != 0))
                     {
                         // 初期と同じモデルでタグ配置情報を変更した場合
-                        m_api[string.Format("[node],{0}", "model")] = retCode;
+                        m_api[string.Format("[node],{0}", "model")] = changeStatus;
                     }
                     else if (_SelectTagControl.UseTagData)
                     {
@@ -501,7 +500,7 @@ namespace BradeVel.Drivers.BEC_ADS
                     object model = m_api[string.Format("[node],{0}", "model")];
                     this.DDX_Combo(bSave, cbPlcSeries, string.Format("[node],{0}", "model"), new string[] { "0", "1" });
 
-                    if (cbPlcSeries.SelectedIndex == 1)
+                    if (cbPlcSeries.SelectedIndex == (int)MODEL_INDEX.TAG_MODEL_INDEX)
                     {
                         m_api[string.Format("[node],{0}", "model")] = model;
                     }
@@ -511,14 +510,14 @@ namespace BradeVel.Drivers.BEC_ADS
                     // 表示
                     if (_CurrentModel == 0)
                     {
-                        cbPlcSeries.SelectedIndex = 0;
+                        cbPlcSeries.SelectedIndex = (int)MODEL_INDEX.NON_TAG_MODEL_INDEX;
                     }
                     else
                     {
-                        cbPlcSeries.SelectedIndex = 1;
+                        cbPlcSeries.SelectedIndex = (int)MODEL_INDEX.TAG_MODEL_INDEX;
                         // The model is set to 1 only so DDX_Combo selects the second entry, and
                         // the real model is restored right after.
-                        m_api[string.Format("[node],{0}", "model")] = 1;
+                        m_api[string.Format("[node],{0}", "model")] = (int)MODEL_INDEX.TAG_MODEL_INDEX;
                     }
                     this.DDX_Combo(bSave, cbPlcSeries, string.Format("[node],{0}", "model"), new string[] { "0", "1" });
                     m_api[string.Format("[node],{0}", "model")] = _CurrentModel;
@@ -593,7 +592,7 @@ namespace BradeVel.Drivers.BEC_ADS
             }
             else
             {
-                if (cbPlcSeries.SelectedIndex == 0)
+                if (cbPlcSeries.SelectedIndex == (int)MODEL_INDEX.NON_TAG_MODEL_INDEX)
                 {
                     lbTPYFile.Enabled = false;
                     cbTPYFile.Enabled = false;
@@ -602,7 +601,7 @@ namespace BradeVel.Drivers.BEC_ADS
                     btTPYFileEdit.Enabled = false;
                     _SelectTagControl.UseTag = false;
                 }
-                else if (cbPlcSeries.SelectedIndex == 1)
+                else if (cbPlcSeries.SelectedIndex == (int)MODEL_INDEX.TAG_MODEL_INDEX)
                 {
                     lbTPYFile.Enabled = true;
                     grpTPY.Enabled = true;
@@ -767,23 +766,23 @@ namespace BradeVel.Drivers.BEC_ADS
             // index leaves the port unchanged.
             switch (this.cbADSPort.SelectedIndex)
             {
-                case 0:
+                case (int)ADS_Choices.PORT800:
                     this.ADSPortNumber = 800;
                     break;
 
-                case 1:
+                case (int)ADS_Choices.PORT801:
                     this.ADSPortNumber = 801;
                     break;
 
-                case 2:
+                case (int)ADS_Choices.PORT811:
                     this.ADSPortNumber = 811;
                     break;
 
-                case 3:
+                case (int)ADS_Choices.PORT821:
                     this.ADSPortNumber = 821;
                     break;
 
-                case 4:
+                case (int)ADS_Choices.PORT831:
                     this.ADSPortNumber = 831;
                     break;
 
@@ -857,7 +856,7 @@ namespace BradeVel.Drivers.BEC_ADS
                     // for TwinCAT3. During a load the current port is kept.
                     if (m_ModeTwinCAT_changing == false)
                     {
-                        if (cbPlcSeries.SelectedIndex == 0)
+                        if (cbPlcSeries.SelectedIndex == (int)MODEL_INDEX.NON_TAG_MODEL_INDEX)
                         {
                             ADSPortNumber = 800;
                         }
@@ -884,7 +883,7 @@ namespace BradeVel.Drivers.BEC_ADS
         protected override bool PLC_SeriesChanged()
         {
             // Series 0 allows only TwinCAT2, so the type is forced and locked.
-            if (this.cbPlcSeries.SelectedIndex == 0)
+            if (this.cbPlcSeries.SelectedIndex == (int)MODEL_INDEX.NON_TAG_MODEL_INDEX)
             {
                 this.cmbTwinCATType.SelectedIndex = (int)ADS_PortType.TwinCAT2;
                 this.nmPortTwinCAT3.Visible = false;
