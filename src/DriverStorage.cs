@@ -86,7 +86,7 @@ namespace BradeVel.Drivers.BEC_ADS
         {
             int length = strData.Length;
             // the string length
-            symDataBytes[curPos] = (byte)(length);
+            symDataBytes[curPos] = (byte)length;
             curPos++;
 
             // Length is always at least 1 greater than the string length
@@ -116,15 +116,15 @@ namespace BradeVel.Drivers.BEC_ADS
         public static void ReadString(out string strData, ref int curPos, ref byte[] symDataBytes)
         {
             strData = string.Empty;
-            int i = curPos;
+            int readPos = curPos;
             // byte[0] contains the string length
-            byte length = (byte)symDataBytes[i];
-            i ++;
+            byte length = symDataBytes[readPos];
+            readPos ++;
 			       
             for (int j=0;j<(int)length;j++)
             {
-                strData = string.Concat(strData, (char)(symDataBytes[i]));
-                i++;
+                strData = string.Concat(strData, (char)symDataBytes[readPos]);
+                readPos++;
             }
 
             // get the string length by adding the 'length' to current pointer 
@@ -139,10 +139,10 @@ namespace BradeVel.Drivers.BEC_ADS
         {
             //Length is always atleast 1 greater than the string length
             length ++;
-            byte stringlen = (byte)(length%4);
-            if (stringlen != 0)
+            byte remainder = (byte)(length%4);
+            if (remainder != 0)
             {
-                length += (byte)(4-stringlen);
+                length += (byte)(4-remainder);
             }
 
             return length;
@@ -226,11 +226,10 @@ namespace BradeVel.Drivers.BEC_ADS
 		public static byte[] GetInitSymDataBytes()
 		{
 			byte[] byteData = new byte[152];
-			byte[] bytes = null;
 			int curPos = 0;
 
 			// ByteLength
-			bytes = System.BitConverter.GetBytes(byteData.Length);
+			byte[] bytes = System.BitConverter.GetBytes(byteData.Length);
 			bytes.CopyTo(byteData, curPos);
 			curPos += bytes.Length;
 
@@ -287,7 +286,7 @@ namespace BradeVel.Drivers.BEC_ADS
 		{
 			m_Model = model;
 
-			byte[] bytes = null;
+			byte[] bytes;
 			extFile.GetSymbolDataBytes(m_Model, out bytes);
 
 			int curPos = 0;            
@@ -354,7 +353,6 @@ namespace BradeVel.Drivers.BEC_ADS
         {
             uint byteLength = CalculateByteLength();
 
-            byte[] bytes = null;
             byte[] symDataBytes = new byte[byteLength];
             int curPos = 0;
 
@@ -364,7 +362,7 @@ namespace BradeVel.Drivers.BEC_ADS
             if (!CheckSymbolCount())
                 return false;
 
-            bytes = System.BitConverter.GetBytes(byteLength);
+            byte[] bytes = System.BitConverter.GetBytes(byteLength);
             bytes.CopyTo(symDataBytes, curPos);
             curPos += bytes.Length;
 
@@ -441,15 +439,15 @@ namespace BradeVel.Drivers.BEC_ADS
         /// </summary>
         public void AddDataType(CDataType cDataType, bool bUpdateLeafCount)
         {
-            int i = (int)DataTypeCount;
+            int newIndex = (int)DataTypeCount;
 
             // Datatype container is also like an Array so also update the reverse index mapping
-            m_DataTypeNameToIndex[cDataType.Name] = i;
+            m_DataTypeNameToIndex[cDataType.Name] = newIndex;
 
             m_DataTypeList.Add(cDataType);
 
             if (bUpdateLeafCount)
-                SetLeafCount(i);
+                SetLeafCount(newIndex);
         }
 
         /// <summary>
@@ -460,7 +458,7 @@ namespace BradeVel.Drivers.BEC_ADS
         public void RemoveUnUsedDataTypes()
         {
             ArrayList dataTypeNameList = new ArrayList();
-            string inUseDataType = string.Empty;
+            string inUseDataType;
             for (int i = 0; i < m_DataTypeList.Count; i++)
             {
                 if (!IsDataTypeInUse((uint)i, out inUseDataType))
@@ -469,10 +467,9 @@ namespace BradeVel.Drivers.BEC_ADS
                 }
             }
 
-            int dataTypeIndex = 0;
             for (int i = 0; i < dataTypeNameList.Count; i++)
             {
-                dataTypeIndex = DataTypeIndex((string)dataTypeNameList[i]);
+                int dataTypeIndex = DataTypeIndex((string)dataTypeNameList[i]);
                 if (dataTypeIndex != -1)
                     DeleteDataType((uint)dataTypeIndex);
             }
@@ -484,13 +481,13 @@ namespace BradeVel.Drivers.BEC_ADS
         /// </summary>
         public bool ReplaceDataType(CDataType ExistDataType, CDataType NewDataType)
         {
-            int exitDataTypeIndex = DataTypeIndex(ExistDataType.Name);
-            if (exitDataTypeIndex < 0)
+            int existDataTypeIndex = DataTypeIndex(ExistDataType.Name);
+            if (existDataTypeIndex < 0)
                 return false;
 
-            m_DataTypeList[exitDataTypeIndex] = NewDataType;
+            m_DataTypeList[existDataTypeIndex] = NewDataType;
 
-            SetLeafCount(exitDataTypeIndex);
+            SetLeafCount(existDataTypeIndex);
             return true;
         }
 
@@ -604,10 +601,8 @@ namespace BradeVel.Drivers.BEC_ADS
         public bool IsDataTypeInUse(uint uiDataType, out string strParentDataType)
         {
             strParentDataType = string.Empty;
-            CDataType cDataType;
-            foreach (object obj in m_DataTypeList)
+            foreach (CDataType cDataType in m_DataTypeList)
             {
-                cDataType = (CDataType)obj;
                 switch (BEC_ADSDef.GetElementType(cDataType.ElementType))
                 {
                     case ELEMENT_TYPE.DATA_TYPE_ARRAY:
@@ -632,7 +627,7 @@ namespace BradeVel.Drivers.BEC_ADS
 
             for (int i = 0; i < (int)SymbolCount; i++)
             {
-                if (((CSymbolVariable)(m_SymbolList.GetByIndex(i))).DataType == uiDataType)
+                if (((CSymbolVariable)m_SymbolList.GetByIndex(i)).DataType == uiDataType)
                 {
                     return true;
                 }
@@ -686,11 +681,10 @@ namespace BradeVel.Drivers.BEC_ADS
                                         alreadyProcessedList.Add(subDataType.Name, subDataType.Name);
                                 }
                             }
-                            int subDTIndex = 0;
                             for (int i = 0; i < alreadyProcessedList.Count; i++)
                             {
                                 string subDataTypeName = (string)alreadyProcessedList.GetByIndex(i);
-                                subDTIndex = DataTypeIndex(subDataTypeName);
+                                int subDTIndex = DataTypeIndex(subDataTypeName);
                                 if (subDTIndex !=  -1)
                                 {
                                     DeleteDataType((uint)subDTIndex);
@@ -724,16 +718,15 @@ namespace BradeVel.Drivers.BEC_ADS
 
                 m_DataTypeList.RemoveAt(deleteIndex);
 
-                for (int i = 0; i < (int)(SymbolCount); i++)
+                for (int i = 0; i < (int)SymbolCount; i++)
                 {
-                    CSymbolVariable symVar = (CSymbolVariable)(m_SymbolList.GetByIndex(i));
+                    CSymbolVariable symVar = (CSymbolVariable)m_SymbolList.GetByIndex(i);
                     if ((ulong)symVar.DataType > (ulong)deleteIndex)
                         symVar.DataType -= 1;
                 }
 
-                foreach (object obj in m_DataTypeList)
+                foreach (CDataType cDataType in m_DataTypeList)
                 {
-                    CDataType cDataType = (CDataType)obj;
                     switch (BEC_ADSDef.GetElementType(cDataType.ElementType))
                     {
                         case ELEMENT_TYPE.DATA_TYPE_ARRAY:
@@ -769,10 +762,10 @@ namespace BradeVel.Drivers.BEC_ADS
 
 		public CSymbolVariable GetSymbolVariable(int symIndex)
 		{
-			if((symIndex < 0) || (symIndex >= (int)m_SymbolList.Count))
+			if((symIndex < 0) || (symIndex >= m_SymbolList.Count))
 				return null;
 
-			return (CSymbolVariable)(m_SymbolList.GetByIndex(symIndex));
+			return (CSymbolVariable)m_SymbolList.GetByIndex(symIndex);
 		}
 		
 		public bool AddSymbolVariable(CSymbolVariable symVar)
@@ -929,7 +922,7 @@ namespace BradeVel.Drivers.BEC_ADS
         /// </summary>
         private void WriteName(ref int curPos, ref byte[] symDataBytes)
         {
-            char c = ((char)0);
+            char c = (char)0;
             for (int i = 0; i < (int)Version2Def.BEC_ADS_STR_LEN_32; i++)
             {
                 if (i < Name.Length)
@@ -948,7 +941,7 @@ namespace BradeVel.Drivers.BEC_ADS
 
         private void WriteTimeStamp(ref int curPos, ref byte[] symDataBytes)
         {
-            char c = ((char)0);
+            char c = (char)0;
             for (int i = 0; i < (int)Version2Def.BEC_ADS_STR_LEN_32; i++)
             {
                 if (i < TimeStamp.Length)
@@ -1132,25 +1125,25 @@ namespace BradeVel.Drivers.BEC_ADS
 			m_LeafCount = System.BitConverter.ToUInt32(symDataBytes, curPos);
 			curPos += Marshal.SizeOf(m_LeafCount);
 
-			ElementType = (ushort)System.BitConverter.ToUInt16(symDataBytes, curPos);
+			ElementType = System.BitConverter.ToUInt16(symDataBytes, curPos);
 			curPos += Marshal.SizeOf(ElementType);
 
 			// For an array this count is the number of dimensions; for a UDEF it is the number of
 			// sub-items.
-			ushort size = (ushort)System.BitConverter.ToUInt16(symDataBytes, curPos);
-			curPos += Marshal.SizeOf(size);
-			m_ElementCnt = size;
+			ushort elementCount = System.BitConverter.ToUInt16(symDataBytes, curPos);
+			curPos += Marshal.SizeOf(elementCount);
+			m_ElementCnt = elementCount;
 
 			// read remaining data depending on ElementType
             SubItems.Clear();
 			switch (BEC_ADSDef.GetElementType(ElementType))
 			{
 				case ELEMENT_TYPE.DATA_TYPE_ARRAY:
-                    m_ArrayType.Dimension = size;
+                    m_ArrayType.Dimension = elementCount;
 					m_ArrayType.Load(ref curPos, symDataBytes);
 	                break;
 				case ELEMENT_TYPE.DATA_TYPE_UDEF:
-					for (int i=0;i<size;i++)
+					for (int i=0;i<elementCount;i++)
 					{
 						// add subitem form the data store
 						CSubItem cSubItem = new CSubItem();
@@ -1180,21 +1173,21 @@ namespace BradeVel.Drivers.BEC_ADS
 			bytes.CopyTo(symDataBytes, curPos);
 			curPos += bytes.Length;
 
-			ushort size = 0;
+			ushort elementCount = 0;
 
 			switch (BEC_ADSDef.GetElementType(ElementType))
 			{
 				case ELEMENT_TYPE.DATA_TYPE_ARRAY:
-					size = m_ArrayType.Dimension;
+					elementCount = m_ArrayType.Dimension;
 					break;
 				case ELEMENT_TYPE.DATA_TYPE_UDEF:
-					size = (ushort)m_SubItemList.Count;
+					elementCount = (ushort)m_SubItemList.Count;
 					break;
 				default:
 					break;
 			}
 
-			bytes = System.BitConverter.GetBytes(size);
+			bytes = System.BitConverter.GetBytes(elementCount);
 			bytes.CopyTo(symDataBytes, curPos);
 			curPos += bytes.Length;
 

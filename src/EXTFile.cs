@@ -40,8 +40,8 @@ namespace BradeVel.Drivers.BEC_ADS
             m_api = null;
             m_ExtFileInfo = null;
             m_bEXTFileLoaded = false;
-            string strString = string.Format("{0}.String", GetType().Namespace);
-            m_rmString = new ResourceManager(strString, Assembly.GetExecutingAssembly());
+            string strResourceName = string.Format("{0}.String", GetType().Namespace);
+            m_rmString = new ResourceManager(strResourceName, Assembly.GetExecutingAssembly());
             // Upper limit in bytes on the combined size of all symbol files, including the 8-byte
             // base counted in CheckEXTFileSize; MaxEXTFileSize of BEC_ADS.xml (512 KB by default).
             m_ulMaxEXTFileSize = new BEC_ADS_Config().m_ulMaxEXTFileSize;
@@ -65,8 +65,7 @@ namespace BradeVel.Drivers.BEC_ADS
             // the model count.
             m_ExtFileInfo = new EXTFileInfo[m_ModelNo_Max + 1];
 
-            UInt16 i;
-            for (i = 0; i <= m_ModelNo_Max; i++)
+            for (UInt16 i = 0; i <= m_ModelNo_Max; i++)
             {
                 UInt64 lSize = 0;
                 m_api.GetExtFileData(
@@ -182,7 +181,7 @@ namespace BradeVel.Drivers.BEC_ADS
             {
                 return false;
             }
-            return true;;
+            return true;
         }
 
         public bool SetModelName(int Model, string FileName)
@@ -219,10 +218,10 @@ namespace BradeVel.Drivers.BEC_ADS
             }
             if ((ulTotalUsed + NewSize) > m_ulMaxEXTFileSize)
             {
-                uint MaxSize = m_ulMaxEXTFileSize / 1024;
+                uint MaxSize = m_ulMaxEXTFileSize / BEC_ADS_Config.EXT_FILE_SIZE_1KB;
                 // With the 524288-byte limit and a 3000-byte excess, OverSize is 2 KB; an excess
                 // under 1024 bytes is shown as 1 KB.
-                uint OverSize = (ulTotalUsed + NewSize - m_ulMaxEXTFileSize) / 1024;
+                uint OverSize = (ulTotalUsed + NewSize - m_ulMaxEXTFileSize) / BEC_ADS_Config.EXT_FILE_SIZE_1KB;
                 if (OverSize < 1)
                 {
                     OverSize = 1;
@@ -267,7 +266,7 @@ namespace BradeVel.Drivers.BEC_ADS
         {
             strName = strName.Trim();
             // Trimmed names of 1 to 32 characters pass; uniqueness is not checked here.
-            if (strName.Length == 0 || strName.Length > 32)
+            if (strName.Length == 0 || strName.Length > (int)Version2Def.BEC_ADS_STR_LEN_32)
             {
                 if (!bSilent)
                 {

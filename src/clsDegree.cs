@@ -168,10 +168,10 @@ namespace BradeVel.Drivers.BEC_ADS
         public virtual void Save(ref int curPos, ref byte[] symDataBytes)
         {
             // Base Type
-            byte[] tmpBytes = BitConverter.GetBytes(BaseType);
+            byte[] bytes = BitConverter.GetBytes(BaseType);
             // The base type ID comes first, before any bounds, matching Load.
-            tmpBytes.CopyTo(symDataBytes, curPos);
-            curPos += tmpBytes.Length;
+            bytes.CopyTo(symDataBytes, curPos);
+            curPos += bytes.Length;
             if (Dimension > 0)
             {
                 m_Dim0.Save(ref curPos, ref symDataBytes);
@@ -198,7 +198,7 @@ namespace BradeVel.Drivers.BEC_ADS
         public string Name
         {
             get { return m_Name; }
-            set { if (m_Name.Length <= 40) m_Name = value; }
+            set { if (m_Name.Length <= (int)Version4Def.BEC_ADS_STR_LEN_40) m_Name = value; }
         }
 
         public uint DataType
@@ -269,15 +269,15 @@ namespace BradeVel.Drivers.BEC_ADS
         public virtual void Save(ref int curPos, ref byte[] symDataBytes)
         {
             DriverStorage.WriteString(Name, ref curPos, ref symDataBytes);
-            byte[] tmpBytes = BitConverter.GetBytes(DataType);
-            tmpBytes.CopyTo(symDataBytes, curPos);
-            curPos += tmpBytes.Length;
-            tmpBytes = BitConverter.GetBytes(BitSize);
-            tmpBytes.CopyTo(symDataBytes, curPos);
-            curPos += tmpBytes.Length;
-            tmpBytes = BitConverter.GetBytes(BitOffset);
-            tmpBytes.CopyTo(symDataBytes, curPos);
-            curPos += tmpBytes.Length;
+            byte[] bytes = BitConverter.GetBytes(DataType);
+            bytes.CopyTo(symDataBytes, curPos);
+            curPos += bytes.Length;
+            bytes = BitConverter.GetBytes(BitSize);
+            bytes.CopyTo(symDataBytes, curPos);
+            curPos += bytes.Length;
+            bytes = BitConverter.GetBytes(BitOffset);
+            bytes.CopyTo(symDataBytes, curPos);
+            curPos += bytes.Length;
         }
     }
 
@@ -315,9 +315,9 @@ namespace BradeVel.Drivers.BEC_ADS
         {
             base.Save(ref curPos, ref symDataBytes);
             //OI_GROUP 
-            byte[] tmpBytes = BitConverter.GetBytes(GroupID);
-            tmpBytes.CopyTo(symDataBytes, curPos);
-            curPos += tmpBytes.Length;
+            byte[] bytes = BitConverter.GetBytes(GroupID);
+            bytes.CopyTo(symDataBytes, curPos);
+            curPos += bytes.Length;
         }
     }
 
