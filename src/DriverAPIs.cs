@@ -27,8 +27,8 @@ namespace BradeVel.Drivers.BEC_ADS
             public SubItemForCopy() 
             {
                 Name = string.Empty;
-                BitOffset = (uint)0;
-                BitSize = (uint)0;
+                BitOffset = 0;
+                BitSize = 0;
                 _dataType = string.Empty;
             }
 
@@ -91,7 +91,7 @@ namespace BradeVel.Drivers.BEC_ADS
                 Dim0Info = new ArrayDim();
                 Dim1Info = new ArrayDim();
                 Dim2Info = new ArrayDim();
-                Dimension = (ushort)0;
+                Dimension = 0;
                 BaseTypeName = string.Empty;
 			}
 
@@ -153,8 +153,8 @@ namespace BradeVel.Drivers.BEC_ADS
             public DataTypeForCopy()
             {
                 Name = string.Empty;
-                BitSize = (uint)0;
-                LeafCount = (uint)0;
+                BitSize = 0;
+                LeafCount = 0;
                 ElementCount = 0;
                 ElementType = 0;
                 _subTypeArrayForCopy = new DriverAPIs.SubArrayForCopy();
@@ -618,14 +618,14 @@ namespace BradeVel.Drivers.BEC_ADS
                 {
                     case ELEMENT_TYPE.DATA_TYPE_PREDEFINED:
                         {
-                            DriverAPIs.DataTypeForCopy tmpDataType =
+                            DriverAPIs.DataTypeForCopy dtCopy =
                                 new DriverAPIs.DataTypeForCopy(cDataType);
                             // The recursion may already have added this name, so it is checked
                             // again before adding.
-                            if (!dataTypeNameList.Contains(tmpDataType.Name))
+                            if (!dataTypeNameList.Contains(dtCopy.Name))
                             {
-                                dataTypeList.Add(tmpDataType);
-                                dataTypeNameList[tmpDataType.Name] = tmpDataType;
+                                dataTypeList.Add(dtCopy);
+                                dataTypeNameList[dtCopy.Name] = dtCopy;
                             }
                         }
                         break;
@@ -640,12 +640,12 @@ namespace BradeVel.Drivers.BEC_ADS
 
                             DriverAPIs.SubArrayForCopy subArrayForCopy =
                                 new SubArrayForCopy(cDataType.ArrayInfo, basetype.Name);
-                            DriverAPIs.DataTypeForCopy tmpDataType =
+                            DriverAPIs.DataTypeForCopy dtCopy =
                                 new DriverAPIs.DataTypeForCopy(cDataType, subArrayForCopy);
-                            if (!dataTypeNameList.Contains(tmpDataType.Name))
+                            if (!dataTypeNameList.Contains(dtCopy.Name))
                             {
-                                dataTypeList.Add(tmpDataType);
-                                dataTypeNameList[tmpDataType.Name] = tmpDataType;
+                                dataTypeList.Add(dtCopy);
+                                dataTypeNameList[dtCopy.Name] = dtCopy;
                             }
                         }
                         break;
@@ -668,12 +668,12 @@ namespace BradeVel.Drivers.BEC_ADS
                                 }
                             }
 
-                            DriverAPIs.DataTypeForCopy tmpDataType =
+                            DriverAPIs.DataTypeForCopy dtCopy =
                                 new DriverAPIs.DataTypeForCopy(cDataType, subitems);
-                            if (!dataTypeNameList.Contains(tmpDataType.Name))
+                            if (!dataTypeNameList.Contains(dtCopy.Name))
                             {
-                                dataTypeList.Add(tmpDataType);
-                                dataTypeNameList[tmpDataType.Name] = tmpDataType;
+                                dataTypeList.Add(dtCopy);
+                                dataTypeNameList[dtCopy.Name] = dtCopy;
                             }
                         }
                         break;
@@ -703,73 +703,72 @@ namespace BradeVel.Drivers.BEC_ADS
                 bool bModified = false;
                 bool BailOut = false;
 
-                int index = 0;
+                int offset = 0;
                 // Reads the header in the same order ObtainExtraSoftPLCInfo writes it: type count,
                 // then tag count.
-                int DataTypes = BitConverter.ToInt32(Data, index);
-                index += Marshal.SizeOf(DataTypes);
-                int Tags = BitConverter.ToInt32(Data, index);
-                index += Marshal.SizeOf(Tags);
-                DataTypeForCopy R20datatype;
+                int dataTypeCount = BitConverter.ToInt32(Data, offset);
+                offset += Marshal.SizeOf(dataTypeCount);
+                int tagCount = BitConverter.ToInt32(Data, offset);
+                offset += Marshal.SizeOf(tagCount);
                 ArrayList datatypes = new ArrayList();
                 System.Collections.Hashtable dtNameList = new System.Collections.Hashtable();
-                for (int i = 0; i < DataTypes; i++)
+                for (int i = 0; i < dataTypeCount; i++)
                 {
-                    R20datatype = new DriverAPIs.DataTypeForCopy();
-                    R20datatype.Load(ref index, Data);
+                    DataTypeForCopy importedDataType = new DriverAPIs.DataTypeForCopy();
+                    importedDataType.Load(ref offset, Data);
 
                     // State only records whether the target already has a type by this name;
                     // nothing below reads it.
-                    if(m_DriverStorage.DataTypeIndex(R20datatype.Name) != -1)
-                        R20datatype.State = DriverAPIs.DataProcessState.EXIST;
+                    if(m_DriverStorage.DataTypeIndex(importedDataType.Name) != -1)
+                        importedDataType.State = DriverAPIs.DataProcessState.EXIST;
                     else
-                        R20datatype.State = DriverAPIs.DataProcessState.NEW;
+                        importedDataType.State = DriverAPIs.DataProcessState.NEW;
 
                     // When a name repeats in the buffer, only its first definition is kept.
-                    if (!dtNameList.Contains(R20datatype.Name))
+                    if (!dtNameList.Contains(importedDataType.Name))
                     {
-                        datatypes.Add(R20datatype);
-                        dtNameList[R20datatype.Name] = R20datatype;
+                        datatypes.Add(importedDataType);
+                        dtNameList[importedDataType.Name] = importedDataType;
                     }
                 }
 
                 // All tags are read first, so the whole buffer is parsed before the project is
                 // changed. A malformed buffer then fails before any tag is added.
                 ArrayList tags = new ArrayList();
-                for (int i = 0; i < Tags; i++)
+                for (int i = 0; i < tagCount; i++)
                 {
                     TagForCopy importedTag = new TagForCopy();
-                    importedTag.Load(ref index, Data);
+                    importedTag.Load(ref offset, Data);
                     tags.Add(importedTag);
                 }
 
-                for (int i = 0; i < Tags; i++)
+                for (int i = 0; i < tagCount; i++)
                 {
                     TagForCopy importedTag = tags[i] as TagForCopy;
                     //the imported tag does not exist in the driver
                     if (m_DriverStorage.GetSymbolIndex(importedTag.Name) == -1)
                     {
-                        int index1 = m_DriverStorage.DataTypeIndex(importedTag.DataTypeName);
-                        if (index1 == -1)//datatype not existed in driver
+                        int dataTypeIndex = m_DriverStorage.DataTypeIndex(importedTag.DataTypeName);
+                        if (dataTypeIndex == -1)//datatype not existed in driver
                         {
                             DataTypeForCopy dtCopy = dtNameList[importedTag.DataTypeName] 
                                 as DataTypeForCopy;
                             if (dtCopy != null)
                                 AddDataTypes(m_DriverStorage, datatypes, dtNameList, dtCopy);
 
-                            index1 = m_DriverStorage.DataTypeIndex(importedTag.DataTypeName);
+                            dataTypeIndex = m_DriverStorage.DataTypeIndex(importedTag.DataTypeName);
                             // When the type still cannot be resolved, the tag is skipped instead
                             // of being added with a bad index.
-                            if (index1 == -1)
+                            if (dataTypeIndex == -1)
                                 continue;
                         }
 
                         // The tag points to the type index in the target project, not its index in
                         // the source.
-                        importedTag.DataType = (uint)(index1);
-                        CSymbolVariable cCSymbolVariable = new CSymbolVariable();
-                        importedTag.CopyTo(cCSymbolVariable);
-                        m_DriverStorage.AddSymbolVariable(cCSymbolVariable);
+                        importedTag.DataType = (uint)dataTypeIndex;
+                        CSymbolVariable cSymVariable = new CSymbolVariable();
+                        importedTag.CopyTo(cSymVariable);
+                        m_DriverStorage.AddSymbolVariable(cSymVariable);
                         bModified = true;
                     }
                 }
@@ -821,9 +820,9 @@ namespace BradeVel.Drivers.BEC_ADS
                                 {
                                     if (!dataTypeNameList.Contains(dtCopy.ArrayInfoForCopy.BaseTypeName))
                                         return;
-                                    DriverAPIs.DataTypeForCopy dtCopy1 = 
+                                    DriverAPIs.DataTypeForCopy baseDtCopy = 
                                         dataTypeNameList[dtCopy.ArrayInfoForCopy.BaseTypeName] as DriverAPIs.DataTypeForCopy;
-                                    AddDataTypes(m_DriverStorage, dataTypeList, dataTypeNameList, dtCopy1);
+                                    AddDataTypes(m_DriverStorage, dataTypeList, dataTypeNameList, baseDtCopy);
 
                                     // Looked up again because the recursive call may have just
                                     // added the base type.
@@ -831,7 +830,7 @@ namespace BradeVel.Drivers.BEC_ADS
                                 }
                                 if (baseindex == -1) return;
                                 
-                                dtCopy.ArrayInfoForCopy.BaseType = (uint)(baseindex);
+                                dtCopy.ArrayInfoForCopy.BaseType = (uint)baseindex;
                                 CDataType cDataType = new CDataType();
                                 dtCopy.CopyTo(cDataType);
                                 m_DriverStorage.AddDataType(cDataType, true);
@@ -845,11 +844,11 @@ namespace BradeVel.Drivers.BEC_ADS
                                 {
                                     if (!dataTypeNameList.Contains(subItem.DataTypeName))
                                         return;
-                                    DriverAPIs.DataTypeForCopy dtCopy1 =
+                                    DriverAPIs.DataTypeForCopy memberDtCopy =
                                         dataTypeNameList[subItem.DataTypeName]
                                         as DriverAPIs.DataTypeForCopy;
                                     AddDataTypes(m_DriverStorage, dataTypeList, 
-                                        dataTypeNameList, dtCopy1);
+                                        dataTypeNameList, memberDtCopy);
 
                                     subindex = m_DriverStorage.DataTypeIndex(subItem.DataTypeName);
                                 }
@@ -859,7 +858,7 @@ namespace BradeVel.Drivers.BEC_ADS
 
                                 // This overwrites the member's index with the target index, which
                                 // CopyTo then copies into the new member.
-                                subItem.DataType = (uint)(subindex);
+                                subItem.DataType = (uint)subindex;
                             }
                             {
                                 CDataType cDataType = new CDataType();
