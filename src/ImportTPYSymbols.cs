@@ -807,14 +807,12 @@ namespace BradeVel.Drivers.BEC_ADS
 
 		private void AddSymbolVariables()
 		{
-			int nIndex = 0;
-
 			SetProgressMax(m_SelectedSymbolList.Count);
 
 			for(int i = 0; i < m_SelectedSymbolList.Count; i++)
 			{
 				CSymbolVariable symVar = (CSymbolVariable)m_SelectedSymbolList.GetByIndex(i);
-				nIndex = m_DriverStorage.GetSymbolIndex(symVar.Name);
+				int nIndex = m_DriverStorage.GetSymbolIndex(symVar.Name);
 				if(nIndex != -1)
 				{
 					// A prompt appears only while no "to all" answer has been given. Once YESTOALL
@@ -836,7 +834,7 @@ namespace BradeVel.Drivers.BEC_ADS
 						eReplaceOption == eBEC_ADS_UserOptions.eUSER_OPTION_NO)
 					{
 						CErrorInfo infoErr = new CErrorInfo();
-						infoErr.ErrorMsg = ("[Info:] Existing Symbols not modified");
+						infoErr.ErrorMsg = "[Info:] Existing Symbols not modified";
 						infoErr.ErrSymbolName = symVar.Name;
 						infoErr.ErrDataType = symVar.m_DataTypeName;
 						m_arErrorInfo.Add(infoErr);
@@ -845,7 +843,7 @@ namespace BradeVel.Drivers.BEC_ADS
 					else
 					{
 						CErrorInfo infoErr = new CErrorInfo();
-						infoErr.ErrorMsg = ("[Warning:] Existing Symbol has been replaced");
+						infoErr.ErrorMsg = "[Warning:] Existing Symbol has been replaced";
 						infoErr.ErrSymbolName = symVar.Name;
 						m_arErrorInfo.Add(infoErr);
 
@@ -862,7 +860,7 @@ namespace BradeVel.Drivers.BEC_ADS
 				else
 				{
 					CErrorInfo infoErr = new CErrorInfo();
-					infoErr.ErrorMsg = ("[Error:] Symbol does not have proper DataType");
+					infoErr.ErrorMsg = "[Error:] Symbol does not have proper DataType";
 					infoErr.ErrSymbolName = symVar.Name;
 					infoErr.ErrDataType = symVar.m_DataTypeName;
 					m_arErrorInfo.Add(infoErr);
@@ -1006,7 +1004,7 @@ namespace BradeVel.Drivers.BEC_ADS
 				}
 				else
 				{
-					CDataType cDataType = m_DriverStorage.GetDataType(nIndex) as CDataType;
+					CDataType cDataType = m_DriverStorage.GetDataType(nIndex);
 					if(cDataType == null)
 						return;
 					// A type already in storage is replaced only if it differs from the imported
@@ -1159,13 +1157,12 @@ namespace BradeVel.Drivers.BEC_ADS
 			}
 
 			this.SuspendLayout();
-			bool bRetVal = true;
 
 			// Errors and "to all" answers from an earlier import must not carry over.
 			m_arErrorInfo.Clear();
 			eReplaceOption = eBEC_ADS_UserOptions.eUSER_OPTION_NONE;
 
-			bRetVal = ImportTPYSymbolsFromFile(m_strTPYFile);
+			bool bRetVal = ImportTPYSymbolsFromFile(m_strTPYFile);
 
 			UpdateAvailableTreeView();
 			UpdateSelectedTreeView();
@@ -1236,8 +1233,8 @@ namespace BradeVel.Drivers.BEC_ADS
 				{
 					// A missing Port node, or a port that is not an integer, throws. The catch
 					// then clears NetID and Port and returns false.
-					string strRTime = XmlDocNode.SelectSingleNode("Port").InnerText;
-					int nRTime = int.Parse(strRTime);
+					string strPort = XmlDocNode.SelectSingleNode("Port").InnerText;
+					int nPort = int.Parse(strPort);
 
 					//check whether tagimport supported for driver
 					bool bSupportTagImport = DriverProperty._DrvProp.SupportTagImport(DriverProperty.m_DriverID);
@@ -1247,7 +1244,7 @@ namespace BradeVel.Drivers.BEC_ADS
 					{
 						// The range check is inclusive and runs only when the driver reports no
 						// tag import support.
-						if (nRTime >= 851 && nRTime <= 899) 
+						if (nPort >= 851 && nPort <= 899) 
 						{
 							MessageBox.Show(this,
 										m_RM.GetString("MSG_TCAT3_UNSUPPORTED"),
@@ -1259,7 +1256,7 @@ namespace BradeVel.Drivers.BEC_ADS
 
 					m_strTPYNetID	= XmlDocNode.SelectSingleNode("NetId").InnerText;
 					// The port is kept as the original text, not as the parsed number.
-					m_strTPYPort	= strRTime;
+					m_strTPYPort	= strPort;
 					return true;
 				}
 			}
@@ -1344,11 +1341,10 @@ namespace BradeVel.Drivers.BEC_ADS
 		{
 			try
 			{
-				int nDataTypeCount = 0;
 				XmlNode XmlDocNode = XmlDoc.SelectSingleNode(SECTION_DATATYPES);
 				if(XmlDocNode != null && XmlDocNode.HasChildNodes)
 				{
-					nDataTypeCount = XmlDocNode.ChildNodes.Count;
+					int nDataTypeCount = XmlDocNode.ChildNodes.Count;
 					SetProgressMax(nDataTypeCount);
 
 					m_DataTypeNeedToUpdateList.Clear();
@@ -1579,7 +1575,7 @@ namespace BradeVel.Drivers.BEC_ADS
 				m_arErrorInfo.Add(infoErr);
 			}
 
-			if((int)BEC_ADSDef.GetElementType(cDataType.ElementType) == (int)ELEMENT_TYPE.DATA_TYPE_ILLEGAL)
+			if(BEC_ADSDef.GetElementType(cDataType.ElementType) == ELEMENT_TYPE.DATA_TYPE_ILLEGAL)
 			{
 				CErrorInfo infoErr = new CErrorInfo();
 				infoErr.ErrorMsg = "[Error:] Type is invalid for  : " + cDataType.Name + " (Please check PLC Project for Warnings!)";
@@ -1597,11 +1593,11 @@ namespace BradeVel.Drivers.BEC_ADS
 		#endregion
 
 		#region UpdateSubItems
-		private bool UpdateSubItems(XmlNode SubItemNodes, ref CDataType cDataType)
+		private bool UpdateSubItems(XmlNode SubItemNode, ref CDataType cDataType)
 		{
 			CSubItem cSubItem = new CSubItem();
 
-			foreach(XmlNode cSubNode in SubItemNodes)
+			foreach(XmlNode cSubNode in SubItemNode)
 			{
 				if(cSubNode.Name == SECTION_NAME)
 				{
@@ -1612,8 +1608,8 @@ namespace BradeVel.Drivers.BEC_ADS
 					cSubItem.m_DataTypeName = cSubNode.InnerText;
 					// A Pointer attribute turns the member type into "POINTER TO X", which is
 					// added to the list as a pointer type, as for a pointer symbol.
-					XmlAttribute xmlAttributes = cSubNode.Attributes[SECTION_TYPE_ATTR_POINTER];
-					if(xmlAttributes != null)
+					XmlAttribute pointerAttr = cSubNode.Attributes[SECTION_TYPE_ATTR_POINTER];
+					if(pointerAttr != null)
 					{
 						cSubItem.m_DataTypeName = "POINTER TO " +  cSubNode.InnerText;
 						AddPointerDataType(cSubItem.m_DataTypeName);
@@ -1641,9 +1637,9 @@ namespace BradeVel.Drivers.BEC_ADS
 		#endregion
 
 		#region UpdateArrayItems
-		private bool UpdateArrayItems(XmlNode ArrayItemNodes, ref ArrayDim arrayDim)
+		private bool UpdateArrayItems(XmlNode ArrayInfoNode, ref ArrayDim arrayDim)
 		{
-			foreach(XmlNode cArrayNode in ArrayItemNodes)
+			foreach(XmlNode cArrayNode in ArrayInfoNode)
 			{
 				try
 				{
@@ -1675,10 +1671,9 @@ namespace BradeVel.Drivers.BEC_ADS
 			if(!BEC_ADSDef.IsBaseDataTypeSymbol(AliasName) && !AliasName.StartsWith("STRING("))
 			{
 				ushort usCounter =0;
-				string BaseTypeName = null;
 				// Follows the alias chain for at most three hops. usCounter tells how far it got
 				// before it stopped.
-				BaseTypeName = GetAliasedType(AliasName, ref usCounter);
+				string BaseTypeName = GetAliasedType(AliasName, ref usCounter);
 				if (BaseTypeName != null)
 					strAliasedTypeName = BaseTypeName;
 				else if(usCounter < 3)
@@ -1687,8 +1682,7 @@ namespace BradeVel.Drivers.BEC_ADS
 					int nPos = AliasName.IndexOf(" OF ",0);
 					if(nPos != -1)
 					{
-						string strSubName = AliasName.Substring(nPos+4);
-						strAliasedTypeName = strSubName;
+						strAliasedTypeName = AliasName.Substring(nPos+4);
 					}
 				}
 			}
@@ -1731,14 +1725,14 @@ namespace BradeVel.Drivers.BEC_ADS
 			return null;
 		}
 
-		private int CountString(string target, string resource)
+		private int CountString(string target, string pattern)
 		{
 			int counter = 0;
 			// Counts matches that do not overlap, because the search resumes after each one.
 			// "ARRAY [0..1] OF ARRAY [0..2] OF INT" counts 2 for "ARRAY ".
-			for(int nPos = target.IndexOf(resource,0);
+			for(int nPos = target.IndexOf(pattern,0);
 				nPos != -1;
-				nPos = target.IndexOf(resource,nPos+resource.Length))
+				nPos = target.IndexOf(pattern,nPos+pattern.Length))
 			{
 				//Found
 				counter ++;
@@ -1862,12 +1856,11 @@ namespace BradeVel.Drivers.BEC_ADS
 				// the file's type text.
 				if(Type.Attributes.Count > 0)
 				{
-					XmlAttribute xmlAttributes = Type.Attributes[SECTION_TYPE_ATTR_POINTER];
-					string strPointer = string.Empty;
+					XmlAttribute pointerAttr = Type.Attributes[SECTION_TYPE_ATTR_POINTER];
 
-					if(xmlAttributes != null)
+					if(pointerAttr != null)
 					{
-						strPointer = "POINTER TO " +  Type.InnerText;
+						string strPointer = "POINTER TO " +  Type.InnerText;
 						AddPointerDataType(strPointer);
 						symVarEntry.m_DataTypeName = strPointer;
 					}

@@ -544,9 +544,7 @@ namespace BradeVel.Drivers.BEC_ADS
 			dsSymbolNames.Tables.Add(dtSymbolTable);
 			
 			// add the symbol name column first
-			DataColumn column=null;
-			
-			column= dtSymbolTable.Columns.Add();
+			DataColumn column= dtSymbolTable.Columns.Add();
 			column.ColumnName = this.COLUMN_SYM_NAME;
 			column.DefaultValue=String.Empty;
 			column.DataType=System.Type.GetType("System.String");
@@ -575,21 +573,21 @@ namespace BradeVel.Drivers.BEC_ADS
 			tableStyle.RowHeaderWidth=10;
 
 			// symbol name column style
-			DataGridTextBoxColumn tcs = new DataGridTextBoxColumn();
-			tcs.MappingName = this.COLUMN_SYM_NAME;		
-			tcs.HeaderText = m_RM.GetString("TPY_SYMNAME_COL");
-			tcs.Width = 200;
-			tcs.TextBox.BackColor = Color.White;
-			tcs.TextBox.Enabled = true;
-			tableStyle.GridColumnStyles.Add(tcs);
+			DataGridTextBoxColumn columnStyle = new DataGridTextBoxColumn();
+			columnStyle.MappingName = this.COLUMN_SYM_NAME;		
+			columnStyle.HeaderText = m_RM.GetString("TPY_SYMNAME_COL");
+			columnStyle.Width = 200;
+			columnStyle.TextBox.BackColor = Color.White;
+			columnStyle.TextBox.Enabled = true;
+			tableStyle.GridColumnStyles.Add(columnStyle);
 			
 			// data type column style
-			tcs = new DataGridTextBoxColumn();
-			tcs.MappingName = this.COLUMN_DATA_NAME;
-			tcs.HeaderText =m_RM.GetString("TPY_DATATYPE_COL");
-			tcs.Width =90;
-			tcs.TextBox.Enabled = false;
-			tableStyle.GridColumnStyles.Add(tcs);
+			columnStyle = new DataGridTextBoxColumn();
+			columnStyle.MappingName = this.COLUMN_DATA_NAME;
+			columnStyle.HeaderText =m_RM.GetString("TPY_DATATYPE_COL");
+			columnStyle.Width =90;
+			columnStyle.TextBox.Enabled = false;
+			tableStyle.GridColumnStyles.Add(columnStyle);
 
 			dgSymbolList.TableStyles.Clear();
 			dgSymbolList.TableStyles.Add(tableStyle);
