@@ -24,11 +24,11 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
         public BEC_ADS_TagFile(bool UseUnicode) : base(UseUnicode)
         {
             //Base data types
-            foreach (string st in TagDataType.BaseDataTypes)
+            foreach (string baseTypeName in TagDataType.BaseDataTypes)
             {
                 // Keys must be unique: a duplicate in BaseDataTypes, or DT or TOD already present
                 // there, throws on Add.
-                m_BaseDataTypes.Add(st, st);
+                m_BaseDataTypes.Add(baseTypeName, baseTypeName);
             }
             // DT and TOD are also treated as base types for this driver.
             m_BaseDataTypes.Add("DT", "DT");
@@ -44,7 +44,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
         /// <returns></returns>
         protected override int ImportScopeInfo(ImportLog log, ArrayList ScopeList, ref OverWriteMode OverWrite)
         {
-            ArrayList newScopeList = new ArrayList((ICollection)ScopeList);
+            ArrayList newScopeList = new ArrayList(ScopeList);
 
             // Iterates the original list while removing from the copy, so the loop never changes
             // the collection it enumerates.
@@ -101,7 +101,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                 BEC_ADS_TagInfo.BEC_ADS_AddressInfo addr = new BEC_ADS_TagInfo.BEC_ADS_AddressInfo();
                 addr.m_IGROUP = iGroup.ToString();
                 addr.m_IOFFSET = tagInfo.Info1.ToString();
-                return (object)addr;
+                return addr;
             }
             else
             {

@@ -95,7 +95,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
 
                     // Longer strings are cut to the driver maximum and logged as a warning instead
                     // of being rejected.
-                    if ((BEC_ADS_TagDataType.DataSize > BEC_ADS_TagDataType.GetMaxDataSize4String()))
+                    if (BEC_ADS_TagDataType.DataSize > BEC_ADS_TagDataType.GetMaxDataSize4String())
                     {
                         BEC_ADS_TagDataType.DataSize = BEC_ADS_TagDataType.GetMaxDataSize4String();
                         _importLog.AddLogWithResource(ImportLog.DataKind.Datatype, LogList.LogKind.Warning, BEC_ADS_TagDataType.Name, MSG_ERROR_STRING_LENGTH);
@@ -176,12 +176,12 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
 
                         foreach (DictionaryEntry item in datatype.EnumList)
                         {
-                            short temp = 0;
+                            short parsedValue = 0;
 
                             // Only values that fit a short (-32768 to 32767) are kept. Other
                             // entries, such as 40000 or a non-numeric value, are skipped and
                             // logged as Info.
-                            if (short.TryParse((string)item.Value, out temp))
+                            if (short.TryParse((string)item.Value, out parsedValue))
                             {
                                 EnumInfo.EnumData enumData = new EnumInfo.EnumData();
                                 enumData.String = (string)item.Key;
@@ -228,16 +228,16 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
             
             // Dereference array type
             CDataTypeEx subType = DataType;
-            bool allowStringType = false;
+            bool isInnerArray = false;
             bool subTypeIsSupported;
             // Walks through arrays of arrays down to the first non-array element. A structure
-            // directly under the outer array is allowed. After the first step, allowStringType is
+            // directly under the outer array is allowed. After the first step, isInnerArray is
             // true, so a structure under an inner array is rejected.
             do
             {
                 subType = (CDataTypeEx)GetDataType((int)subType.ArrayInfo.BaseType);
                 if (subType.ElementTypeEnum == BEC_ADS_DATATYPES.DT_UDEF
-                    && allowStringType)
+                    && isInnerArray)
                 {
                     _importLog.AddLog(ImportLog.DataKind.Datatype, LogList.LogKind.Error,
                                 DataType.Name, BEC_ADS_TAG_Def.GetResourceMgr().GetString(IMPORT_ERROR_NESTED_ARRAY_STRUCT));
@@ -252,7 +252,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                     _importLog[ImportLog.DataKind.Datatype].ErrorCount++;
                     return;
                 }
-                allowStringType = true;
+                isInnerArray = true;
             } while (subType.ElementTypeEnum == BEC_ADS_DATATYPES.DT_ARRAY);
 
             SubTypeArrayEx newArrayInfo = (SubTypeArrayEx)DataType.ArrayInfo;
@@ -267,10 +267,10 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
             }
             foreach (ArrayDim Dimension in newArrayInfo.DimensionArray)
             {
-                ArrayInfo.DimensionInfo temp = new ArrayInfo.DimensionInfo();
-                temp.LowerBound = Dimension.LowerBound;
-                temp.UpperBound = Dimension.UpperBound;
-                subInfo.DimensionList.Add(temp);
+                ArrayInfo.DimensionInfo dimensionInfo = new ArrayInfo.DimensionInfo();
+                dimensionInfo.LowerBound = Dimension.LowerBound;
+                dimensionInfo.UpperBound = Dimension.UpperBound;
+                subInfo.DimensionList.Add(dimensionInfo);
             }
             // The first array registered under a name wins, and later duplicates are ignored
             // silently.
@@ -289,41 +289,41 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
         public bool IsDataTypeAvailable(BEC_ADS_TagDataType dataTypeStruct, CDataTypeEx cSubDataType)
         {
             TagDataType.TypeID newType = BEC_ADS_TagDataType.GetTypeID(cSubDataType.ElementTypeEnum);
-            bool r = false;
+            bool isAvailable = false;
 
             switch (cSubDataType.ElementTypeEnum)
             {
                 case BEC_ADS_DATATYPES.DT_STRING:
                 case BEC_ADS_DATATYPES.DT_UDEF:
-                    r = cSubDataType != null;
+                    isAvailable = cSubDataType != null;
                     break;
                 case BEC_ADS_DATATYPES.DT_ARRAY:
                     {
-                        r = cSubDataType != null;
+                        isAvailable = cSubDataType != null;
                         // Skip additional user defined types
                         foreach (string name in BEC_ADSDef.DATA_TYPE_NAMES_TO_REJECT)
                             if (name == cSubDataType.ArrayInfo.BaseTypeName)
                             {
-                                r = false;
+                                isAvailable = false;
                                 break;
                             }
                     }
                     break;
                 case BEC_ADS_DATATYPES.DT_ENUM:
-                    r = cSubDataType != null;
+                    isAvailable = cSubDataType != null;
                     break;
                 case BEC_ADS_DATATYPES.DT_INVALID:
                 case BEC_ADS_DATATYPES.DT_UNKNOWN:
-                    r = false;
+                    isAvailable = false;
                     break;
                 case BEC_ADS_DATATYPES.DT_POINTER:
                 case BEC_ADS_DATATYPES.DT_ALIAS:
                 default:
-                    r = dataTypeStruct.GetSupportedBasicDataTypeIDsForEachDriver().Contains(newType);
+                    isAvailable = dataTypeStruct.GetSupportedBasicDataTypeIDsForEachDriver().Contains(newType);
                     break;
             }
 
-            return r;
+            return isAvailable;
         }
         /// <summary>
         /// Builds a structure type from its members. Unsupported members are logged and left out,
@@ -337,7 +337,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
 
             StructureInfo subInfo = BEC_ADS_TagDataType.CreateSubInfo(TagDataType.TypeID.ComplexType) as StructureInfo;
             BEC_ADS_TagDataType.SubInfo = subInfo;
-            uint myByteSize = DataType.BitSize;
+            uint bitSize = DataType.BitSize;
             subInfo.AdditionalInfo = 0;
             bool dt_predefined = false;
 
@@ -353,14 +353,14 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                 CDataTypeEx subDataType = (CDataTypeEx)m_DataTypeList[(int)subItem.DataType];
                 DereferenceAliases(ref subDataType);
 
-                CDataTypeEx _subDataType = subDataType;
+                CDataTypeEx innerDataType = subDataType;
                 bool foundErrors = false;
 
                 // Follows nested arrays to the innermost element type so that the element type,
                 // not the array, is checked below.
-                while (_subDataType.ElementTypeEnum == BEC_ADS_DATATYPES.DT_ARRAY)
+                while (innerDataType.ElementTypeEnum == BEC_ADS_DATATYPES.DT_ARRAY)
                 {
-                    if (((SubTypeArrayEx)_subDataType.ArrayInfo).DimensionArray.Count > 6)
+                    if (((SubTypeArrayEx)innerDataType.ArrayInfo).DimensionArray.Count > 6)
                     {
                         _importLog.AddLog(ImportLog.DataKind.Datatype, LogList.LogKind.Error,
                                 subItem.Name, String.Format(BEC_ADS_TAG_Def.GetString(IMPORT_ERR_UNSUPPORTED_TYPE), subDataType.Name));
@@ -370,9 +370,9 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                     }
                     // An out-of-range base type index is logged as an unsupported type instead of
                     // throwing.
-                    if (m_DataTypeList.Count > (int)_subDataType.ArrayInfo.BaseType)
+                    if (m_DataTypeList.Count > (int)innerDataType.ArrayInfo.BaseType)
                     {
-                        _subDataType = (CDataTypeEx)m_DataTypeList[(int)_subDataType.ArrayInfo.BaseType];
+                        innerDataType = (CDataTypeEx)m_DataTypeList[(int)innerDataType.ArrayInfo.BaseType];
                     }
                     else
                     {
@@ -385,7 +385,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                 }
                 if (!foundErrors)
                 {
-                    bool foundDataType = IsDataTypeAvailable(BEC_ADS_TagDataType, _subDataType);
+                    bool foundDataType = IsDataTypeAvailable(BEC_ADS_TagDataType, innerDataType);
                     if (!foundDataType)
                     {
                         _importLog.AddLog(ImportLog.DataKind.Datatype, LogList.LogKind.Error,
@@ -436,20 +436,20 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
 
             // Types are converted in m_DataTypeList order. An array or structure referenced by a
             // predefined entry must appear earlier in the list so that line 89 can find it.
-            foreach (CDataTypeEx temp in m_DataTypeList)
+            foreach (CDataTypeEx cDataType in m_DataTypeList)
             {
-                ELEMENT_TYPE dataType = BEC_ADSDef.GetElementType(temp.ElementType);
+                ELEMENT_TYPE elementType = BEC_ADSDef.GetElementType(cDataType.ElementType);
 
-                switch (dataType)
+                switch (elementType)
                 {
                     case ELEMENT_TYPE.DATA_TYPE_PREDEFINED:
-                        AddSimpleDataType(temp);
+                        AddSimpleDataType(cDataType);
                         break;
                     case ELEMENT_TYPE.DATA_TYPE_ARRAY:
-                        AddArrayDataType(temp);
+                        AddArrayDataType(cDataType);
                         break;
                     case ELEMENT_TYPE.DATA_TYPE_UDEF:
-                        AddUdefDataType(temp);
+                        AddUdefDataType(cDataType);
                         break;
                     case ELEMENT_TYPE.DATA_TYPE_ILLEGAL:
                     default:

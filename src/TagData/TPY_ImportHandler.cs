@@ -51,10 +51,9 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
             {
                 return null;
             }
-            CDataTypeEx returnData = null;
             // The lookup uses the list's own CompareClass comparer, so whether names match
             // ignoring case depends on that comparer.
-            returnData = (CDataTypeEx)m_DataTypeList[DataTypeName];
+            CDataTypeEx returnData = (CDataTypeEx)m_DataTypeList[DataTypeName];
             if ((null == returnData) && DataTypeName.StartsWith("POINTER TO "))
             {
                 returnData = (CDataTypeEx)m_DataTypeList[BEC_ADSDef.DATA_TYPE_NAMES[(int)BEC_ADS_DATATYPES.DT_POINTER]];
@@ -398,10 +397,10 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                 // symbol list.
                 foreach (DictionaryEntry entry in this.m_AvailableSymbolList)
                 {
-                    CScopedSymbolVariable value = (CScopedSymbolVariable)entry.Value;
-                    if (DataTypeUpdate(value))
+                    CScopedSymbolVariable symVar = (CScopedSymbolVariable)entry.Value;
+                    if (DataTypeUpdate(symVar))
                     {
-                        m_DriverStorage.AddSymbolVariable(value);
+                        m_DriverStorage.AddSymbolVariable(symVar);
                     }
                 }
 
@@ -430,10 +429,9 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
         /// </summary>
         private void UpdateRoutingInfo(XmlDocument XmlDoc)
         {
-            XmlNode AdsInfoNode = null;
             try
             {
-                AdsInfoNode = XmlDoc.SelectSingleNode("/PlcProjectInfo/RoutingInfo/AdsInfo");
+                XmlNode AdsInfoNode = XmlDoc.SelectSingleNode("/PlcProjectInfo/RoutingInfo/AdsInfo");
                 // With no AdsInfo node, the previous values in m_TPYAddInfo are kept.
                 if (null != AdsInfoNode && AdsInfoNode.HasChildNodes)
                 {
@@ -521,11 +519,10 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
         private void UpdateDataTypes(XmlNode DataTypeNodes, int TotalDataTypes)
         {
             m_DataTypeNeedToUpdateList.Clear();
-            int i = 0;
 
             // Types are parsed in file order. A subrange can refer only to types parsed before it,
             // or to types picked up by the loop below.
-            for (i = 0; i < TotalDataTypes; i++)
+            for (int i = 0; i < TotalDataTypes; i++)
             {
                 UpdateOneDataType(DataTypeNodes.ChildNodes[i]);
             }
@@ -607,21 +604,21 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                 {
                     count++;
                     newDataType.ElementTypeEnum = BEC_ADS_DATATYPES.DT_UDEF;
-                    bool ret = true;
+                    bool allMembersValid = true;
 
                     foreach (XmlNode SubItemNode in SubItemNodes)
                     {
                         // &= keeps looping so that every member is tried. One failed member still
                         // rejects the whole struct.
-                        ret &= this.UpdateSubItems(SubItemNode, newDataType);
+                        allMembersValid &= this.UpdateSubItems(SubItemNode, newDataType);
                     }
 
                     foreach (XmlNode StaticItemNode in StaticItemNodes)
                     {
-                        ret &= this.UpdateSubItems(StaticItemNode, newDataType);
+                        allMembersValid &= this.UpdateSubItems(StaticItemNode, newDataType);
                     }
 
-                    if (false == ret)
+                    if (false == allMembersValid)
                     {
                         _importLog.AddLogWithResource(ImportLog.DataKind.DataKind_DataType, LogList.LogKind.Error, newDataType.Name, MSG_ERROR_STRUCT_MEMBER);
                         _importLog[ImportLog.DataKind.DataKind_DataType].ErrorCount++;
@@ -746,14 +743,14 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                     // If the base type is not known yet, the type is queued for the second pass in
                     // UpdateDataTypes. It returns false even though the type may still be added
                     // there.
-                    CDataTypeEx aliasedType = getDataTypeFromList(Type.InnerText);
-                    if (aliasedType == null)
+                    CDataTypeEx subRangeBaseType = getDataTypeFromList(Type.InnerText);
+                    if (subRangeBaseType == null)
                     {
                         newDataType.TypeName = Type.InnerText;
                         m_DataTypeNeedToUpdateList.Add(newDataType);
                         return false;
                     }
-                    newDataType.ElementTypeEnum = aliasedType.ElementTypeEnum;
+                    newDataType.ElementTypeEnum = subRangeBaseType.ElementTypeEnum;
                     XmlNode minNode = DataTypeNode.SelectSingleNode(SECTION_SUBRANGEINFO_MIN);
                     XmlNode maxNode = DataTypeNode.SelectSingleNode(SECTION_SUBRANGEINFO_MAX);
                     if (maxNode != null)
@@ -815,7 +812,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
         /// Reads one SubItem or StaticItem into a member and appends it to the type. A parse error
         /// returns false and adds nothing. Fields that are missing keep CSubItem's defaults.
         /// </summary>
-        private bool UpdateSubItems(XmlNode SubItemNodes, CDataTypeEx CDataTypeEx)
+        private bool UpdateSubItems(XmlNode SubItemNodes, CDataTypeEx parentDataType)
         {
             CSubItem subItem = new CSubItem();
             try
@@ -855,7 +852,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                     }
                 }
 
-                CDataTypeEx.SubItems.Add(subItem);
+                parentDataType.SubItems.Add(subItem);
                 return true;
             }
             catch
@@ -890,11 +887,9 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
         /// </summary>
         private void UpdateSymbolVariables(XmlNode SymbolNodes, int TotalSymbols)
         {
-            int i = 0;
-
             try
             {
-                for (i = 0; i < TotalSymbols; i++)
+                for (int i = 0; i < TotalSymbols; i++)
                 {
                     CScopedSymbolVariable newSymVarEntry = new CScopedSymbolVariable();
                     if (this.UpdateOneSymbolVariable(SymbolNodes.ChildNodes[i], ref newSymVarEntry))
@@ -1011,7 +1006,6 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
                 if (Type.Attributes.Count > 0)
                 {
                     XmlAttribute pointerAttr = Type.Attributes["Pointer"];
-                    string strPointerType = string.Empty;
                     if (null != pointerAttr)
                     {
                         _importLog.AddLog(ImportLog.DataKind.DataKind_DataType, LogList.LogKind.Error, "POINTER TO " + Type.InnerText, BEC_ADS_TAG_Def.GetResourceMgr().GetString(IMPORT_ERROR_POINTER));
@@ -1034,44 +1028,43 @@ namespace BradeVel.Drivers.BEC_ADS.TagData
         // this function resolves aliases till it finds the base datatype
         private string ProcessAliasedDataType(String AliasName)
         {
-            string array = null;
+            string aliasedTypeName = null;
 
             // Ignore if base type or STRING
             if (!TagDataType.IsBaseDataType(AliasName) && !AliasName.StartsWith("STRING("))
             {
-                ushort count = 0;
-                string index = null;
-                index = GetAliasedType(AliasName, ref count);
-                if (index != null)
+                ushort aliasDepth = 0;
+                string baseTypeName = GetAliasedType(AliasName, ref aliasDepth);
+                if (baseTypeName != null)
                 {
-                    array = index;
+                    aliasedTypeName = baseTypeName;
                 }
-                else if (count < 3)
+                else if (aliasDepth < 3)
                 {
                     // If the string is for more than two layers nested array 
                     // We cannnot use the index SINCE array symbol name should indlude the index, search from the start
                     // This time, use name directly
-                    int arrayIndex = AliasName.IndexOf(" OF ", 0);
-                    if (arrayIndex != -1)
+                    int ofPos = AliasName.IndexOf(" OF ", 0);
+                    if (ofPos != -1)
                     {
-                        string realType = AliasName.Substring(arrayIndex + " OF ".Length);// "ARRAY [0..2] OF INT" -> "INT"
-                        array = realType;
+                        string realType = AliasName.Substring(ofPos + " OF ".Length);// "ARRAY [0..2] OF INT" -> "INT"
+                        aliasedTypeName = realType;
                     }
                 }
             }
-            return array;
+            return aliasedTypeName;
         }
 
         /// <summary>
         /// Counts matches that do not overlap, because the search resumes after each match. For
         /// example, "ARRAY ARRAY " contains "ARRAY " 2 times.
         /// </summary>
-        private int CountString(string target, string resource)
+        private int CountString(string target, string pattern)
         {
             int result = 0;
 
-            for (int pos = target.IndexOf(resource, 0);
-                pos != -1; pos = target.IndexOf(resource, pos + resource.Length))
+            for (int pos = target.IndexOf(pattern, 0);
+                pos != -1; pos = target.IndexOf(pattern, pos + pattern.Length))
             {
                 result++;
             }

@@ -327,7 +327,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls
             TagDataConfirmForm.TagDataDialogResult Result = TagDataConfirmForm.TagDataDialogResult.NONE;
 
             //削除したか。
-            bool RetValue = false;
+            bool IsDeleted = false;
 
             // 削除時にフリーズ→描画更新が走ると時間がかかるのでイベントをサスペンドする。
             TreeListView TLV = _TagListView.GetTreeListView(TAGLISTVIEW_PAGE_INFO.KIND.TAG);
@@ -341,8 +341,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls
                 {
                     // Scope rows in the selection are skipped, so deleting from this list never
                     // removes a scope.
-                    TreeListViewItem NameItem = Item;
-                    TreeListViewItem ParentItem = NameItem.Parent;
+                    TreeListViewItem ParentItem = Item.Parent;
 
                     //削除対象
                     string ScopeName = string.Empty;
@@ -355,7 +354,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls
                     {
                         foreach (BaseNameTagData Scope in (ArrayList)_TagFile.ScopeInfos)
                         {
-                            if (NameItem.Text.CompareTo(Scope.Name) == 0 && NameItem.SubItems.Length == 1)
+                            if (Item.Text.CompareTo(Scope.Name) == 0 && Item.SubItems.Length == 1)
                             {
                                 IsScope = true;
                                 break;
@@ -375,7 +374,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls
                     }
 
                     ushort ScopeNo = (ushort)_TagFile.GetScopeIndex(ScopeName);
-                    TagInfo Info = _TagFile.GetTagInfo(ScopeNo, NameItem.SubItems[0].ToString());
+                    TagInfo Info = _TagFile.GetTagInfo(ScopeNo, Item.SubItems[0].ToString());
 
                     if (Info != null)
                     {
@@ -413,7 +412,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls
                         //タグの削除
                         if (DeleteTagInfo(Info))
                         {
-                            RetValue = true;
+                            IsDeleted = true;
                         }
                     }
                 }
@@ -423,7 +422,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls
                 TLV.ResumeEvent();
             }
 
-            return RetValue;
+            return IsDeleted;
         }
 
         /// <summary>

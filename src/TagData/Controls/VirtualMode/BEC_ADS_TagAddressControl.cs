@@ -145,8 +145,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
                 cmbScope.Hide();
             }
 
-            int index = cmbScope.Items.IndexOf(FilterAll);
-            cmbScope.SelectedIndex = index;
+            cmbScope.SelectedIndex = cmbScope.Items.IndexOf(FilterAll);
         }
 
         /// <summary>
@@ -298,8 +297,8 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
                         // User-defined type numbers begin at MIN_USER_DEFINED_DATAUTYPE_NUM, so
                         // subtracting it gives the position in DataTypes; the DataTypes list order
                         // must match those numbers.
-                        int Num = (int)DataArrayInfo.BaseType - MIN_USER_DEFINED_DATAUTYPE_NUM;
-                        TagDataType DataType = (TagDataType)((ArrayList)TagFileObj.DataTypes)[Num];
+                        int DataTypeIndex = (int)DataArrayInfo.BaseType - MIN_USER_DEFINED_DATAUTYPE_NUM;
+                        TagDataType DataType = (TagDataType)((ArrayList)TagFileObj.DataTypes)[DataTypeIndex];
                         // Structure members are expanded under this element with ADR_BRANCH added
                         // to the state flags, at the element's own address offset.
                         SetTreeListViewNodeItemsBranch(StartTagInfo, DataType, ChildNode, AddressOffset, State | (uint)TAGLISTNODE_ATTRIBUTE.ADR_BRANCH);
