@@ -86,7 +86,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
         {
             if (_List.Count > 0)
             {
-                List<TreeListViewItem> tm = new List<TreeListViewItem>();
+                List<TreeListViewItem> levelItems = new List<TreeListViewItem>();
                 //绑定类型的根节点需要进行考虑,对于通道的设备和设备下面的变量都要进行考虑
                 Hashtable bindRoots = new Hashtable();
                 //进行过滤
@@ -94,7 +94,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
                 {
                     for (int j = 0; j < _List.Count; j++)
                     {
-                        bool bb = true;
+                        bool isMatch = true;
                         int offLevel = 0;
                         TreeListViewItem item = _List[j];
                         if (item != null)
@@ -122,13 +122,13 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
                                 //第一次的比较是否进行了过滤
                                 if (!filters[level + offLevel].IsMatch(item))
                                 {
-                                    bb = false;
+                                    isMatch = false;
                                 }
 
                                 // A non-matching item with children is still dropped unless a
-                                // child is bound; bb is already false, so this check never brings
-                                // the item back.
-                                if (!bb && item.NodeCount > 0)
+                                // child is bound; isMatch is already false, so this check never
+                                // brings the item back.
+                                if (!isMatch && item.NodeCount > 0)
                                 {
                                     bool bindSub = false;
                                     foreach (TreeListViewItem subItem in item.Nodes)
@@ -141,39 +141,39 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
                                     }
                                     if (!bindSub)
                                     {
-                                        bb = false;
+                                        isMatch = false;
                                     }
                                 }
                             }
 
-                            if (bb)
+                            if (isMatch)
                             {
-                                tm.Add(item);
+                                levelItems.Add(item);
                             }
                         }
                     }
                 }
                 else
                 {
-                    tm.AddRange(_List);
+                    levelItems.AddRange(_List);
                 }
 
                 if (comps != null && comps.Length > level && comps[level] != null)
                 {
-                    tm.Sort(comps[level]);
+                    levelItems.Sort(comps[level]);
                 }
 
-                for (int j = 0; j < tm.Count; j++)
+                for (int j = 0; j < levelItems.Count; j++)
                 {
-                    TreeListViewItem item = tm[j];
+                    TreeListViewItem item = levelItems[j];
                     if (item != null)
                     {
                         res.Add(item);
 
-                        // t1 records res.Count right after the item is added. If recursion adds
-                        // nothing, the expanded item has no visible children and is removed,
-                        // hiding empty branches.
-                        int t1 = res.Count;
+                        // countWithItem records res.Count right after the item is added. If
+                        // recursion adds nothing, the expanded item has no visible children and
+                        // is removed, hiding empty branches.
+                        int countWithItem = res.Count;
                         if (item.IsExpanded)
                         {
                             if (item.CanExpandMember)
@@ -186,7 +186,7 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
                                 CollectItems(item.Nodes, comps, filters, level + 1, res, bindRoots.ContainsKey(item));
                             }
 
-                            if (t1 == res.Count)
+                            if (countWithItem == res.Count)
                             {
                                 res.RemoveAt(res.Count - 1);
                             }
@@ -194,21 +194,21 @@ namespace BradeVel.Drivers.BEC_ADS.TagData.Controls.VirtualMode
                         else if (item.Nodes.Count > 0)
                         {
                             //检验子一级别是否通过过滤测试
-                            bool t = true;
+                            bool hasMatch = true;
                             // A collapsed item is kept only if a trial collect of its children
                             // with the next level's filter finds at least one match. The trial
-                            // list f is discarded afterwards.
+                            // list, trialItems, is discarded afterwards.
                             if (filters != null && filters.Length > level + 1 && filters[level + 1] != null)
                             {
-                                List<TreeListViewItem> f = new List<TreeListViewItem>();
-                                CollectItems(item.Nodes, comps, filters, level + 1, f, bindRoots.ContainsKey(item));
-                                if (f.Count == 0)
+                                List<TreeListViewItem> trialItems = new List<TreeListViewItem>();
+                                CollectItems(item.Nodes, comps, filters, level + 1, trialItems, bindRoots.ContainsKey(item));
+                                if (trialItems.Count == 0)
                                 {
-                                    t = false;
+                                    hasMatch = false;
                                 }
                             }
 
-                            if (!t)
+                            if (!hasMatch)
                             {
                                 res.RemoveAt(res.Count - 1);
                             }
