@@ -1593,11 +1593,11 @@ namespace BradeVel.Drivers.BEC_ADS
 		#endregion
 
 		#region UpdateSubItems
-		private bool UpdateSubItems(XmlNode SubItemNode, ref CDataType cDataType)
+		private bool UpdateSubItems(XmlNode SubItemNodes, ref CDataType cDataType)
 		{
 			CSubItem cSubItem = new CSubItem();
 
-			foreach(XmlNode cSubNode in SubItemNode)
+			foreach(XmlNode cSubNode in SubItemNodes)
 			{
 				if(cSubNode.Name == SECTION_NAME)
 				{
@@ -1637,9 +1637,9 @@ namespace BradeVel.Drivers.BEC_ADS
 		#endregion
 
 		#region UpdateArrayItems
-		private bool UpdateArrayItems(XmlNode ArrayInfoNode, ref ArrayDim arrayDim)
+		private bool UpdateArrayItems(XmlNode ArrayItemNodes, ref ArrayDim arrayDim)
 		{
-			foreach(XmlNode cArrayNode in ArrayInfoNode)
+			foreach(XmlNode cArrayNode in ArrayItemNodes)
 			{
 				try
 				{
